@@ -1,0 +1,48 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Fetches the current date from a time service and passes it to tasks and GameManager.
+/// </summary>
+public class NetworkTime : MonoBehaviour
+{
+    public static NetworkTime _instance;
+
+    public string mothstr;
+    public TaskManager tm;
+
+    private void Awake()
+    {
+        _instance = this;
+    }
+
+    public void Star()
+    {
+        StartCoroutine("GetTime");
+    }
+
+    IEnumerator GetTime()
+    {
+        WWW www = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
+        yield return new WaitUntil(() => www.isDone);
+        if (www.text != "")
+        {
+            if (www.text.Trim() != "")
+            {
+                // The first two characters of the reply are dropped before the rest is read as
+                // milliseconds since 1970; a non-numeric rest throws.
+                string sr = www.text.Substring(2);
+                DateTime dt = DateTime.MinValue;
+                dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(System.Convert.ToDouble(sr));
+                
+                // Parts are joined without padding, so different dates can yield the same string.
+                mothstr = dt.Year.ToString() + dt.Month.ToString() + dt.Day.ToString();
+                tm.Chongzhi(mothstr);
+                GameManager._instance.time_str = mothstr;
+                StopCoroutine("GetTime");
+            }
+        }
+    }
+}

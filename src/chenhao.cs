@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public struct chenhao
+{
+    /// <summary>
+    /// Pairs an id with a display name.
+    /// </summary>
+    public int id;
+    public string name;
+}
