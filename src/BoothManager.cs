@@ -158,9 +158,9 @@ public class BoothManager : MonoBehaviour {
             }
         }
         if (GameManager._instance.poslist[type].pos.Count < 15)
-            txt_kenum.text = "摊  前  位  置   " + GameManager._instance.poslist[type].pos.Count + " $" + (-50 * (GameManager._instance.poslist[type].pos.Count - 4));
+            txt_kenum.text = "摊  前  位  置   " + GameManager._instance.poslist[type].pos.Count + " $" + (50 * (GameManager._instance.poslist[type].pos.Count - 4));
         else if (GameManager._instance.poslist[type].pos.Count < 21)
-            txt_kenum.text = "摊  前  位  置   " + GameManager._instance.poslist[type].pos.Count + " ☆" + (-5 * (GameManager._instance.poslist[type].pos.Count - 14));
+            txt_kenum.text = "摊  前  位  置   " + GameManager._instance.poslist[type].pos.Count + " ☆" + (5 * (GameManager._instance.poslist[type].pos.Count - 14));
         else
             txt_kenum.text = "摊  前  位  置   " + GameManager._instance.poslist[type].pos.Count+" Max";
     }

@@ -143,19 +143,17 @@ public class BoothShichang : MonoBehaviour
             }
             if (bi.state == 0)
             {
-                // The rent is multiplied by beishu here as well as in the price shown on the card.
-                if (GameManager._instance.Moneychange(-bi.zumoney * GameManager._instance.beishu))
+                // The limit is checked before any rent is charged. The rent is multiplied by beishu
+                // here as well as in the price shown on the card.
+                if (_num >= 8)
                 {
-                    if (_num >= 8)
-                    {
-                        Xinxi_ui._instance.TextShow("该地区的可出摊数已达到上限，无法继续租赁");
-                    }
-                    else
-                    {
-                        Myboothlist.Add(new Boothstate() { id = bi.boothid, state = 1, type = bm.type });
-                        // Each active booth gets its own item array, sized to the booth's cells.
-                        bm.boothlist[bm.type].bc.Add(new BoothClass() { Boothindex = new ItemMoney[bi.voluem] });
-                    }
+                    Xinxi_ui._instance.TextShow("该地区的可出摊数已达到上限，无法继续租赁");
+                }
+                else if (GameManager._instance.Moneychange(-bi.zumoney * GameManager._instance.beishu))
+                {
+                    Myboothlist.Add(new Boothstate() { id = bi.boothid, state = 1, type = bm.type });
+                    // Each active booth gets its own item array, sized to the booth's cells.
+                    bm.boothlist[bm.type].bc.Add(new BoothClass() { Boothindex = new ItemMoney[bi.voluem] });
                 }
                 else
                     Xinxi_ui._instance.TextShow("金币不足,无法进行租赁");
@@ -299,8 +297,11 @@ public class BoothShichang : MonoBehaviour
             }
             else if (bi.state == 1)
             {
-                // Buying a rented booth changes its state only; no money is deducted on this path.
-                Myboothlist[bi.transform.GetSiblingIndex()] = new Boothstate() { id = bi.boothid, state = 2, type = bm.type };
+                // Buying a rented booth charges its price as a new purchase does.
+                if (GameManager._instance.Moneychange(-bi.buymoney * GameManager._instance.beishu))
+                    Myboothlist[bi.transform.GetSiblingIndex()] = new Boothstate() { id = bi.boothid, state = 2, type = bm.type };
+                else
+                    Xinxi_ui._instance.TextShow("金币不足,无法进行购买");
             }
             else if (bi.state == 2)
             {

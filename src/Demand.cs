@@ -178,9 +178,8 @@ public class Demand : MonoBehaviour
 		}
 		else
 		{
-			// With id 0 the renderer reference is dropped, so later uses of sp on this object have
-			// nothing to act on.
-			sp = null;
+			// With id 0 the sprite is cleared; the renderer itself stays for later use.
+			sp.sprite = null;
 		}
 	}
 

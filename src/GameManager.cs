@@ -506,10 +506,6 @@ public class GameManager : MonoBehaviour {
         }
         //给链表划分从上到下的排序规则
         ls.Sort(new Comparison<Transform>((x, y) => y.localPosition.y.CompareTo(x.localPosition.y)));
-        foreach (Transform item in ls) {
-            Console.WriteLine(item);
-        }
-        Console.ReadKey();
         //返回该过客子物体的序号
         return ls.IndexOf(tf);
     }

@@ -89,8 +89,8 @@ public class Goumai_Panel : MonoBehaviour {
         Tishitxt.text = "";
         status = true;
 
-        // Text that does not parse leaves status true but returns early with a hint. addmoney and
-        // num then keep their previous values.
+        // Text that does not parse sets status false and returns early with a hint, so BuySell
+        // does nothing.
         try {
             if (buy == 2) {
                 addmoney = float.Parse(infid.text) * int.Parse(inputfield.text);
@@ -100,6 +100,7 @@ public class Goumai_Panel : MonoBehaviour {
             num = int.Parse(inputfield.text);
         } catch (Exception) {
             Tishitxt.text = "请输入正确的数字";
+            status = false;
             return;
         }
         // Type 7 items can only be handled one unit at a time.

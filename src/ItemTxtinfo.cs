@@ -50,10 +50,10 @@ public class ItemTxtinfo : MonoBehaviour {
                 info.shichang_money = float.Parse(rowArray[4]);
                 info.lanxing = int.Parse(rowArray[5]);
                 info.volume = int.Parse(rowArray[6]);
-                // gailv and ratio must be whole numbers in the table. A decimal makes int.Parse
-                // throw and drops the row.
+                // gailv must be a whole number in the table; ratio is a price fraction and may
+                // be a decimal.
                 info.gailv = int.Parse(rowArray[7]);
-                info.ratio = int.Parse(rowArray[8]);
+                info.ratio = float.Parse(rowArray[8]);
                 info.enable = int.Parse(rowArray[9]);
 
                 //将类对象加入字典中

@@ -83,7 +83,7 @@ public class Meirijiesuan : MonoBehaviour
 
             // The label is month and day joined as text, not summed, e.g. month 3 and day 12 give
             // "312".
-            mb.yinlilist[0] = new Tongji { money = yinli, time = (UiManager._instance.month + UiManager._instance.day) + "" };
+            mb.yinlilist[0] = new Tongji { money = yinli, time = UiManager._instance.month + "" + UiManager._instance.day };
 
             // Bankruptcy is checked after rent, so rent alone can push money to zero or below.
             if (GameManager._instance.money <= 0)

@@ -11,6 +11,7 @@ public class NetworkTime : MonoBehaviour
     public static NetworkTime _instance;
 
     public string mothstr;
+    public string url = "http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1";   //时间服务地址
     public TaskManager tm;
 
     private void Awake()
@@ -25,7 +26,7 @@ public class NetworkTime : MonoBehaviour
 
     IEnumerator GetTime()
     {
-        WWW www = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
+        WWW www = new WWW(url);
         yield return new WaitUntil(() => www.isDone);
         if (www.text != "")
         {

@@ -501,8 +501,8 @@ public class UiManager : MonoBehaviour
       }
 
       xinqi++;
-      // Counts down title durations. An entry at 0 is removed, and the index is not stepped back,
-      // so the entry after it is skipped this pass.
+      // Counts down title durations. An entry at 0 is removed and the index steps back, so the
+      // entry that moves into its place is counted too.
       for (int i = 0; i < ChenhaoManager._in.chlist.Count; i++)
       {
         if (ChenhaoManager._in.chlist[i].time > 0)
@@ -515,6 +515,7 @@ public class UiManager : MonoBehaviour
         {
           ChenhaoManager._in.chlist.RemoveAt(i);
           ChenhaoManager._in.ChenhaoShow(0, false);
+          i--;
         }
       }
       if (xinqi > 7)

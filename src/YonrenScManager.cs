@@ -342,13 +342,14 @@ public class YonrenScManager : MonoBehaviour
         }
         else
         {
-            yritem y = yrlist[yi.index];
+            yritem y = myyrlist[yi.index];
             y.state = 1;
             y.bmtype = _bt;
-            myyrlist.Add(y);
-            yrlist.RemoveAt(yi.index);
-            LomList._instance.YrPush(yi.gameObject);
+            myyrlist[yi.index] = y;
+            yi.bmtype = _bt;
+            yi.StateShow();
             TextShow();
+            GuyuanShow();
         }
     }
 
