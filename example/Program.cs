@@ -53,13 +53,13 @@ public static class Program
                 case "show":
                     foreach (var go in All())
                         if (go.activeInHierarchy)
-                            foreach (var t in go.GetComponents<Text>()) sb.AppendLine(Path(go) + ": " + t.text?.Replace("\n", " "));
+                            foreach (var t in go.GetComponents<Text>().Where(t => t.enabled)) sb.AppendLine(Path(go) + ": " + t.text?.Replace("\n", " "));
                     break;
                 case "list":
                     foreach (var c in Comps(w[1])) sb.AppendLine(Path(c.gameObject) + (c.gameObject.activeInHierarchy ? "" : "  (inactive)"));
                     break;
-                case "get": sb.AppendLine(Fmt(Walk(Comp(w[1]), w[2].Split('.'), 0, null), true)); break;
-                case "set": Walk(Comp(w[1]), w[2].Split('.'), 0, string.Join(" ", w.Skip(3))); break;
+                case "get": sb.AppendLine(Fmt(Walk(Target(w[1]), w[2].Split('.'), 0, null), true)); break;
+                case "set": Walk(Target(w[1]), w[2].Split('.'), 0, string.Join(" ", w.Skip(3))); break;
                 default: sb.Append(Call(w)); break;
             }
         }
@@ -114,6 +114,14 @@ public static class Program
         return o;
     }
 
+    // A script instance, or a class by name for its static members (e.g. `get Time timeScale`).
+    static object Target(string spec)
+    {
+        if (Comps(spec.Split('#')[0]).Count > 0 || spec.Contains('#')) return Comp(spec);
+        return typeof(GameManager).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).FirstOrDefault(x => x.Name == spec)
+            ?? throw new Exception("no " + spec + " in the scene");
+    }
+
     static object Get(object o, string seg, out Type t)
     {
         if (o is IList l && int.TryParse(seg, out int k))
@@ -121,21 +129,23 @@ public static class Program
             t = l.GetType().IsArray ? l.GetType().GetElementType() : l.GetType().GetGenericArguments().FirstOrDefault() ?? typeof(object);
             return l[k];
         }
-        var f = o.GetType().GetField(seg, Any);
-        if (f != null) { t = f.FieldType; return f.GetValue(o); }
-        var p = o.GetType().GetProperty(seg, Any);
-        if (p != null) { t = p.PropertyType; return p.GetValue(o); }
-        throw new Exception("no field or property " + seg + " on " + o.GetType().Name);
+        Type ot = o as Type ?? o.GetType();
+        var f = ot.GetField(seg, Any);
+        if (f != null) { t = f.FieldType; return f.GetValue(o is Type ? null : o); }
+        var p = ot.GetProperty(seg, Any);
+        if (p != null) { t = p.PropertyType; return p.GetValue(o is Type ? null : o); }
+        throw new Exception("no field or property " + seg + " on " + ot.Name);
     }
 
     static void Put(object o, string seg, object v)
     {
         if (o is IList l && int.TryParse(seg, out int k)) { l[k] = v; return; }
-        var f = o.GetType().GetField(seg, Any);
-        if (f != null) { f.SetValue(o, v); return; }
-        var p = o.GetType().GetProperty(seg, Any);
+        Type ot = o as Type ?? o.GetType();
+        var f = ot.GetField(seg, Any);
+        if (f != null) { f.SetValue(o is Type ? null : o, v); return; }
+        var p = ot.GetProperty(seg, Any);
         if (p == null || !p.CanWrite) throw new Exception(seg + " cannot be set");
-        p.SetValue(o, v);
+        p.SetValue(o is Type ? null : o, v);
     }
 
     static object Conv(string s, Type t)
@@ -175,7 +185,7 @@ public static class Program
         return list;
     }
 
-    static Component Comp(string spec)
+    public static Component Comp(string spec)
     {
         string[] p = spec.Split('#');
         int n = p.Length > 1 ? int.Parse(p[1]) : 0;

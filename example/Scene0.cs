@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -70,6 +71,7 @@ public static class Scene0
         var info = main.AddComponent<ItemTxtinfo>();
         string table = Path.Combine(Path.GetDirectoryName(typeof(ItemTxtinfo).Assembly.Location), "ItemInfo.txt");
         info.itemInfoText = new TextAsset(File.ReadAllText(table));
+        int items = info.itemInfoText.text.Split('\n').Count(l => l.Trim().Length > 0 && !l.StartsWith("/"));   // ids 1..items
         var lom = main.AddComponent<LomList>();
         var mm = main.AddComponent<MaijiaManager>();
         var nt = main.AddComponent<NetworkTime>();
@@ -93,7 +95,6 @@ public static class Scene0
 
         var booth = Go("Booth", cv, true, -2000, 0);
         var bm = booth.AddComponent<BoothManager>();
-        bm.posnameTxt = Txt("posname", booth.transform, "住宅区", 0, 300);
         bm.txt_kenum = Txt("kenum", booth.transform, "", 0, -300);
         bm.booth_cos = Go("booth_cos", booth.transform).transform;
         bm.boothbtn_cos = Go("boothbtn_cos", booth.transform, true, -400, 0).transform;
@@ -334,6 +335,7 @@ public static class Scene0
         gm.moneytxt = Txt("moneytxt", cv, "500", 500, 480);
         gm.anim_money = Add<Animator>("moneyimg", cv, true, 450, 480);
         gm.starstxt = Txt("starstxt", cv, "10", 700, 480);
+        bm.posnameTxt = Txt("posname", cv, "住宅区", -300, 480);
         um.WenbenTxt = Txt("WenbenTxt", cv, "", 0, 0);
         var tz = Go("Tiaozhan", cv, true, -700, 380);
         um.tiaozhantxt = Txt("tiaozhantxt", tz.transform);
@@ -424,12 +426,12 @@ public static class Scene0
         // Inspector values and references of the managers.
         gm.tiaozhanstate = -1; gm.money = 500; gm.stars = 10; gm.moneybei = 1; gm.moneyadd = 1;
         gm.ex_max = 10; gm.lv = L(8, i => 1); gm.chepiao = 1; gm.beishu = 1;
-        gm.kllist = L(8, i => 0.1f); gm.kladd = 0;
+        gm.kllist = L(8, i => 0.1f); gm.kladd = 10;
         gm.BoothState = L(8, i => false);
         gm.itemtypegailvlist = new[] { 10, 10, 10, 10, 10, 10, 10 };
         gm.itemtypegailvlist1 = new[] { 10, 10, 10, 10, 10, 10, 10 };
         gm.poslist = L(8, i => new postype { pos = L(5, k => 0) });
-        gm.itemimglist = L(info.IteminfoCount(), i => new item_img { id = i + 1, CardFaceArtwork = Spr("item" + (i + 1)) });
+        gm.itemimglist = L(items, i => new item_img { id = i + 1, CardFaceArtwork = Spr("item" + (i + 1)) });
         gm.vehicle = new List<bool> { true, true, true, false, false, false };
         gm.bm = bm; gm.bg = bg; gm.guoke_times = 3; gm.time_str = "";
         gm.tiaozhanlist = new List<Tiaozhan> {
@@ -465,14 +467,5 @@ public static class Scene0
         save.bs = bs; save.bg = bg; save.mm = mm; save.mb = mb; save.yh = yh;
         nt.tm = tm;
         nt.url = TimeService.Start() + "time5a.pr?a=1";
-    }
-
-    static int IteminfoCount(this ItemTxtinfo info)
-    {
-        // Ids of the item table, counted from its rows (the table is read again by ItemTxtinfo.Awake at wake).
-        int n = 0;
-        foreach (var line in info.itemInfoText.text.Split('\n'))
-            if (line.Trim().Length > 0 && !line.StartsWith("/")) n++;
-        return n;
     }
 }

@@ -190,6 +190,7 @@ public class GameManager : MonoBehaviour {
                     itemid = bg.baglist[i].id,
                     money = SetMoney(bg.baglist[i].id, bg.baglist[i].gudong),
                     gudong = bg.baglist[i].gudong,
+                    num = 1,
                 };
             //添加多格商品
             for (int j = 1; j <= SetVolume(bg.baglist[i].id) - 1; j++) {
@@ -200,6 +201,7 @@ public class GameManager : MonoBehaviour {
                         itemid = -bg.baglist[i].id,
                         money = 0,
                         gudong = bg.baglist[i].gudong,
+                        num = 1,
                     };
             }
         }

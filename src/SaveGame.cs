@@ -32,8 +32,11 @@ public class SaveGame : MonoBehaviour
     void Start()
     {
         chushi = JsonUtility.ToJson(Shouji());
+        //开局加成先去掉当前称号的加成，读档时再由Chstart加上读入称号的加成
+        ChenhaoManager._in.ChenhaoShow1(-1);
         kladd = GameManager._instance.kladd;
         itemtypegailvlist1 = (int[])GameManager._instance.itemtypegailvlist1.Clone();
+        ChenhaoManager._in.ChenhaoShow1();
     }
 
     //存档文件路径

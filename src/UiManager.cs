@@ -448,7 +448,7 @@ public class UiManager : MonoBehaviour
           Storeshow(true);
         }
       }
-      // Settlement at 22:00 ends unfinished booths, charges the survival fee, ticks the challenge,
+      // Settlement at 22:00 ends unfinished booths, charges the survival fee in hard mode, ticks the challenge,
       // then pauses the game with timeScale 0.
       if (hours == 22)//结算
       {
@@ -461,7 +461,7 @@ public class UiManager : MonoBehaviour
           }
         }
         scmoney = 40 + scday / 7 * (scday / 14 == 0 ? 1 * 10 : scday / 14 * 10);
-        gm.Moneychange(-scmoney);
+        if (gm.difficulty == 2) gm.Moneychange(-scmoney);
         if (TiaozhanShow(true))
         {
           Jiesuan.GetComponent<Meirijiesuan>().Show(0);
@@ -563,7 +563,7 @@ public class UiManager : MonoBehaviour
     {
       month++;
       day = 1;
-      Yinhang._instance.Shouqian();
+      Yinhangobj.GetComponent<Yinhang>().Shouqian();
     }
     if (month > 12)
     {
