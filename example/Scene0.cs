@@ -144,6 +144,7 @@ public static class Scene0
             var mi = Add<MapItem>(Districts[i], places.transform, true, -1.75f + 0.5f * i, 0);
             Txt("Text", mi.transform, Districts[i]);
             mi.type = i; mi.bm = bm; mi.vi = vis;
+            mi.gameObject.AddComponent<DoAlphaTest>();   // irregular map buttons: clicks pass through clear pixels
         }
         um.chepiaotxt = Txt("chepiao", map.transform, "", 0, -400);
 
