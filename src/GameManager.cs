@@ -182,8 +182,8 @@ public class GameManager : MonoBehaviour {
         z = 0;
         //添加物品
         for (int i = 0; i < kong && i < dao; i++) {
-            //更新背包
-            bg.Bagnum(bg.baglist[i].id, -1, bg.baglist[i].gudong);
+            // An empty bag slot stocks nothing.
+            if (bg.baglist[i].id == 0) continue;
             //添加商品
             bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[indexkong + i + z] =
                 new ItemMoney() {
@@ -204,9 +204,11 @@ public class GameManager : MonoBehaviour {
                         num = 1,
                     };
             }
+            //更新背包 (after the booth cells have read this entry, which a last unit empties)
+            bg.Bagnum(bg.baglist[i].id, -1, bg.baglist[i].gudong);
         }
-        // Rebuilds the booth display from the updated data.
-        bm.BoothCreat(0, 0);
+        // Rebuilds the booth display of the current district from the updated data.
+        bm.BoothCreat(0, bm.type);
     }
     //物品的体积
     private int SetVolume(int _id) {
