@@ -467,6 +467,6 @@ public static class Scene0
 
         save.bs = bs; save.bg = bg; save.mm = mm; save.mb = mb; save.yh = yh;
         nt.tm = tm;
-        nt.url = TimeService.Start() + "time5a.pr?a=1";
+        nt.url = TimeService.Start();
     }
 }

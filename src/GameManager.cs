@@ -204,7 +204,7 @@ public class GameManager : MonoBehaviour {
                         num = 1,
                     };
             }
-            //更新背包 (after the booth cells have read this entry, which a last unit empties)
+            //更新背包（写入摊位之后再扣，否则最后一件会先被清空）
             bg.Bagnum(bg.baglist[i].id, -1, bg.baglist[i].gudong);
         }
         // Rebuilds the booth display of the current district from the updated data.
