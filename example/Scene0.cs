@@ -89,7 +89,7 @@ public static class Scene0
         // 3. Canvas.
         var cv = Go("Canvas", null).transform;
         var title = um.kaishijiemian = Go("kaishijiemian", cv);
-        string[] tl = { "摆摊人生", "新 游 戏", "继 续 游 戏", "返 回", "自由模式", "简单模式(挑战)", "困难模式(生存)" };
+        string[] tl = { "摆 摊", "新 游 戏", "继 续 游 戏", "返 回", "自由模式", "简单模式(挑战)", "困难模式(生存)" };
         float[] tx = { 0, -170, 170, 0, 0, 0, 0 }, ty = { 115, -120, -120, -350, 40, 40, 40 };
         um.difbtnlist = L(7, i => Btn(i < 4 ? "Btn" + i : "Slot" + (i - 4), title.transform, tl[i], i < 4, tx[i], ty[i]));
 
@@ -315,7 +315,7 @@ public static class Scene0
         var hole = Add<HoleImage>("Hole", mask.transform);
         nb.mater = hole.material = new Material();
         nb.wenben = new List<string> {
-            "欢迎来到摆摊人生！点击屏幕继续。", "点击这里打开摊位市场，可以租赁或购买摊位。", "这里是你的摊位，也可以切换到摊位市场。",
+            "欢迎来摆摊！点击屏幕继续。", "点击这里打开摊位市场，可以租赁或购买摊位。", "这里是你的摊位，也可以切换到摊位市场。",
             "选中一个摊位后，点击租赁或购买。", "租赁的摊位每天晚上结算时支付租金。", "点击这里查看你的摊位和背包。",
             "把背包里的商品拖到摊位上就能上架出售。", "点击这里查看各种顾客。", "每种顾客的移动速度和金币加成都不同。",
             "点击这里打开人才市场。", "雇佣的店员会自动帮你出售商品。", "点击这里查看你的称号。",
