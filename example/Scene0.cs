@@ -332,7 +332,7 @@ public static class Scene0
         um.timeimg = Add<Image>("timeimg", cv);
         um.timetxt = Txt("timetxt", cv, "08: 00 星期一", -700, 480);
         um.tianqitxt = Txt("tianqitxt", cv, "晴", -500, 480);
-        um.chenhaotxt = Txt("chenhaotxt", cv, "", 0, 480);
+        um.chenhaotxt = Txt("chenhaotxt", cv, "小有名气", 0, 480);
         gm.moneytxt = Txt("moneytxt", cv, "500", 500, 480);
         gm.anim_money = Add<Animator>("moneyimg", cv, true, 450, 480);
         gm.starstxt = Txt("starstxt", cv, "10", 700, 480);
