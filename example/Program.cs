@@ -35,7 +35,7 @@ public static class Program
         }
     }
 
-    // Runs one typed command, then one frame; returns what it prints (and the exceptions logged meanwhile).
+    // Runs one typed command, then one frame unless it only looks; returns what it prints (and the exceptions logged meanwhile).
     public static string Command(string line)
     {
         var sb = new StringBuilder();
@@ -65,7 +65,7 @@ public static class Program
         }
         catch (Exception e) { sb.AppendLine("error: " + (e is IndexOutOfRangeException ? "missing argument" : e.Message)); }
         keepSelection = select;
-        EngineLoop.Frame();
+        if (w.Length > 0 && w[0] != "show" && w[0] != "get" && w[0] != "list") EngineLoop.Frame();
         sb.Append(NewExceptions(seen));
         return sb.ToString();
     }

@@ -57,13 +57,10 @@ public class SaveGame : MonoBehaviour
         return File.Exists(Lujing(i));
     }
 
-    //存入当前模式的存档位，1简单，2困难，其他为自由
+    //存入当前模式的存档位，0自由，1简单，2困难
     public void SavesGame()
     {
-        int id = GameManager._instance.difficulty;
-        if (id != 1 && id != 2)
-            id = 0;
-        File.WriteAllText(Lujing(id), JsonUtility.ToJson(Shouji()));
+        File.WriteAllText(Lujing(GameManager._instance.difficulty), JsonUtility.ToJson(Shouji()));
     }
 
     //简单模式存档中的挑战关卡，没有则为0
@@ -71,7 +68,7 @@ public class SaveGame : MonoBehaviour
     {
         if (!File.Exists(Lujing(1)))
             return 0;
-        return Mathf.Max(0, JsonUtility.FromJson<Cundang>(File.ReadAllText(Lujing(1))).tiaozhanstate);
+        return JsonUtility.FromJson<Cundang>(File.ReadAllText(Lujing(1))).tiaozhanstate;
     }
 
     /// <summary>
@@ -80,9 +77,7 @@ public class SaveGame : MonoBehaviour
     /// </summary>
     public void LoadGame(int id)
     {
-        string json = id == -1 ? chushi : (File.Exists(Lujing(id)) ? File.ReadAllText(Lujing(id)) : null);
-        if (json == null)
-            return;
+        string json = id == -1 ? chushi : File.ReadAllText(Lujing(id));
         // 每次都从json新建对象，脚本与存档之间不共用列表
         Cundang c = JsonUtility.FromJson<Cundang>(json);
         GameManager gm = GameManager._instance;

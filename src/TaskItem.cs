@@ -40,11 +40,6 @@ public class TaskItem : MonoBehaviour
     public void BtnDown()
     {
         SoundManager._in.Play("点击");
-        if (lingqu)
-            Xinxi_ui._instance.TextShow("奖励已领取");
-        else if (jindu < num)
-            Xinxi_ui._instance.TextShow("任务未完成");
-        else
-            UnityAdsHelper._instance.ShowRewardedVideo(1, this);
+        UnityAdsHelper._instance.ShowRewardedVideo(1, this);
     }
 }

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -26,7 +25,6 @@ namespace UnityEngine
     public sealed class LineRenderer : Renderer
     {
         public Vector3[] positions = new Vector3[2];
-        public int positionCount { get => positions.Length; set => Array.Resize(ref positions, value); }
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
         public Vector3 GetPosition(int index) => positions[index];
     }
@@ -60,9 +58,7 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = !(clip is null);
-        public void PlayOneShot(AudioClip clip) => isPlaying = !(clip is null);
+        public void Play() { }
     }
 
     public class Material : Object
@@ -84,31 +80,21 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
     }
 
-    // A real HTTP GET in the background; text is "" until done and on failure.
+    // A real HTTP GET, done before the constructor returns (so frames run unpaced still see the answer); text is "" on failure.
     public class WWW
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        volatile bool done;
-        string result = "";
-        public readonly string url;
-        public string error { get; private set; }
         public WWW(string url)
         {
-            this.url = url;
-            Task.Run(async () =>
-            {
-                try { result = await http.GetStringAsync(url); }
-                catch (Exception e) { error = e.Message; }
-                finally { done = true; }
-            });
+            try { text = http.GetStringAsync(url).GetAwaiter().GetResult(); }
+            catch (Exception) { text = ""; }
         }
-        public bool isDone => done;
-        public string text => done ? result : "";
+        public bool isDone => true;
+        public string text { get; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -117,8 +103,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     // AddComponent adds the required component first when it is missing.

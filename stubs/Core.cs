@@ -37,7 +37,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             Init(name, Array.IndexOf(types, typeof(RectTransform)) >= 0);
@@ -117,10 +116,7 @@ namespace UnityEngine
             set { if (m_GameObject is null) base.name = value; else m_GameObject.name = value; }
         }
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-            => m_GameObject.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -152,7 +148,6 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, (IEnumerator)EngineLoop.Call(this, mi, value), methodName);
         }
         public void StopCoroutine(string methodName) => EngineLoop.StopCoroutines(this, c => c.name == methodName);
-        public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCoroutines(this, c => c.routine == routine);
         public void StopCoroutine(Coroutine routine) { if (routine != null) EngineLoop.StopCoroutines(this, c => c == routine); }
         public void StopAllCoroutines() => EngineLoop.StopCoroutines(this, c => true);
 
@@ -163,8 +158,6 @@ namespace UnityEngine
                 Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
             else EngineLoop.invokes.Add(new EngineLoop.Invocation { owner = this, name = methodName, at = EngineLoop.now + time });
         }
-        public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => EngineLoop.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
     }
 
     // Positions without rotation: world = parent.TransformPoint(localPosition).
@@ -200,7 +193,6 @@ namespace UnityEngine
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
-        public void SetParent(Transform p) => SetParent(p, true);
         // Same parent: nothing moves. A new parent appends it as the last child.
         public void SetParent(Transform p, bool worldPositionStays)
         {

@@ -32,7 +32,6 @@ namespace UnityEngine
 
     public static class EngineLoop
     {
-        public static readonly List<string> Logs = new List<string>();
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
         internal sealed class Invocation { internal MonoBehaviour owner; internal string name; internal double at; }
@@ -50,7 +49,6 @@ namespace UnityEngine
         public static void Frame(float dt = 0.02f)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             now += Time.deltaTime;
             inFrame = true;
@@ -204,7 +202,6 @@ namespace UnityEngine
         }
         internal static void Log(string text, LogType type, string stackTrace)
         {
-            Logs.Add(text);
             Application.RaiseLog(text, stackTrace, type);
         }
 
@@ -376,8 +373,6 @@ namespace UnityEngine
     {
         public static float timeScale { get; set; } = 1;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float time => (float)EngineLoop.now;
         public static int frameCount { get; internal set; }
     }
 
@@ -399,7 +394,6 @@ namespace UnityEngine
         public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-        public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Ceil(float f) => (float)Math.Ceiling(f);
         public static float Round(float f) => (float)Math.Round(f);
     }

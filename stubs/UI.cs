@@ -47,21 +47,8 @@ namespace UnityEngine.UI
         protected int m_StencilValue;
         protected Material m_MaskMaterial;
 
-        // Unity's: inside masks, a stencil material that draws only where every enclosing mask drew.
-        public virtual Material GetModifiedMaterial(Material baseMaterial)
-        {
-            if (m_ShouldRecalculateStencil)
-            {
-                var rootCanvas = MaskUtilities.FindRootSortOverrideCanvas(transform);
-                m_StencilValue = maskable ? MaskUtilities.GetStencilDepth(transform, rootCanvas) : 0;
-                m_ShouldRecalculateStencil = false;
-            }
-            var mask = GetComponent<Mask>();
-            if (m_StencilValue <= 0 || (mask != null && mask.IsActive())) return baseMaterial;
-            var m = StencilMaterial.Add(baseMaterial, (1 << m_StencilValue) - 1, StencilOp.Keep, CompareFunction.Equal, ColorWriteMask.All, (1 << m_StencilValue) - 1, 0);
-            StencilMaterial.Remove(m_MaskMaterial);
-            return m_MaskMaterial = m;
-        }
+        // Nothing renders; HoleImage overrides this with its own stencil material.
+        public virtual Material GetModifiedMaterial(Material baseMaterial) => baseMaterial;
     }
 
     public class Image : MaskableGraphic
@@ -131,8 +118,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public OptionData() { }
-            public OptionData(string text) { this.text = text; }
         }
         public List<OptionData> options = new List<OptionData>();
         public int value;
@@ -154,14 +139,12 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public int buildIndex { get; internal set; }
         public GameObject[] GetRootGameObjects() => EngineLoop.RootObjects();
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
-        static int active = -1;
 
         public static void Register(int buildIndex, Action build) => builders[buildIndex] = build;
 
@@ -176,10 +159,9 @@ namespace UnityEngine.SceneManagement
 
         internal static void Load(int buildIndex)
         {
-            active = buildIndex;
             EngineLoop.LoadScene(builders[buildIndex]);
         }
 
-        public static Scene GetActiveScene() => new Scene { buildIndex = active };
+        public static Scene GetActiveScene() => new Scene();
     }
 }

@@ -35,6 +35,7 @@ public abstract class Play : IDisposable
 
     protected static GameManager gm => GameManager._instance;
     protected static UiManager um => UiManager._instance;
+    protected static string Msg => Xinxi_ui._instance.text.text;
 
     // A new game in mode 0 free, 1 easy, 2 hard, from the title screen.
     protected static void NewGame(int mode)

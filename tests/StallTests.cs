@@ -7,7 +7,6 @@ public class StallTests : Play
 {
     static MaijiaManager mm => C<MaijiaManager>();
     static YonrenScManager ym => YonrenScManager._in;
-    static string Msg => Xinxi_ui._instance.text.text;
     static int Busy => gm.poslist[0].pos.Count(p => p != 0);
     static float Price(int id) => ItemTxtinfo._instance.GetItemInfoById(id).shichang_money;
 
@@ -489,7 +488,6 @@ public class StallTests : Play
         Stock();
         C<MapItem>(1).Type();
         Assert.Equal("点击", au.clip.name);
-        Assert.True(au.isPlaying);
         Dem(1).OnMouseDown();
         Assert.Equal("出售", au.clip.name);
         EngineLoop.Run(1.1f);

@@ -11,7 +11,6 @@ public class TradeTests : Play
     static BagManager bg => C<BagManager>();
     static StoreManager st => C<StoreManager>();
     static Goumai_Panel gp => Goumai_Panel._instance;
-    static string Msg => Xinxi_ui._instance.text.text;
     static BoothItem Card(int i) => bs.boothitemcos.GetChild(i).GetComponent<BoothItem>();
     static Transform[] Kids(Transform t) => Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.gameObject.activeSelf).ToArray();
     static Item[] Cells(Transform t) => Kids(t).Select(c => c.GetComponent<Item>()).ToArray();
