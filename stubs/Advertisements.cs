@@ -14,7 +14,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
+        static bool isInitialized;
         public static void Initialize(string gameId, bool testMode) => isInitialized = true;
         public static bool IsReady(string placementId) => isInitialized;
         // Reports Finished at once (Failed before Initialize).
