@@ -355,7 +355,7 @@ public static class Scene0
         gm.traposlist = L(21, i => Go("pos" + i, spots, true, -6 + 0.6f * i, -2 - 0.2f * (i % 3), false).transform);
         var moneyimg = Go("moneyimg_cos", street, true, 4.5f, 4.5f, false).transform;
         lom.moneycos = moneyimg;
-        lom.Diancos = Go("Diancos", street, rect: false).transform;
+        lom.Diancos = Go("Diancos", mbgo.transform, rect: false).transform;   // the chart closes with the panel
 
         // 5. Templates (inactive), kept under one root.
         var tpl = Go("Templates", null, rect: false).transform;

@@ -70,13 +70,15 @@ public class BagManager : MonoBehaviour {
             {
                 bo = false;
                 baglist[i].num = baglist[i].num + num;
-                bag_cos.GetChild(i).GetComponent<Item>().moneytxt.text = baglist[i].num.ToString();
+                // Under a type filter cell i is not slot i: the shown cell of slot i has index i.
+                foreach (Item it in bag_cos.GetComponentsInChildren<Item>(true))
+                    if (it.index == i && it.gameObject.activeSelf) it.moneytxt.text = baglist[i].num.ToString();
                 // A stack at zero or below turns into an empty slot (id 0) that a later add can
-                // reuse.
+                // reuse; the rebuilt view follows the filter.
                 if (baglist[i].num <= 0)
                 {
                     baglist[i].id = 0;
-                    bag_cos.GetChild(i).GetComponent<Item>().Initialize(0, "", -1, -1);
+                    BoothCreat();
                 }
             }
         }
@@ -91,10 +93,9 @@ public class BagManager : MonoBehaviour {
                     if (baglist[i].id == 0)
                     {
                         bo2 = true;
-                        bag_cos.GetChild(i).GetComponent<Item>().Initialize(itemid, _gd, 1, bag_cos.childCount - 1);
                         // A new stack always holds at least 1, even when num was zero or negative.
                         baglist[i] = new BagClass() { id = itemid, num = Mathf.Max(1, num), gudong = _gd };
-                        bag_cos.GetChild(i).GetComponent<Item>().moneytxt.text = baglist[i].num.ToString();
+                        BoothCreat();
                         break;
                     }
                 }

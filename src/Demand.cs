@@ -271,15 +271,14 @@ public class Demand : MonoBehaviour
 							renma.money_add += renma.money_add_up;
 							renma.stars_gl += renma.stars_gl_up;
 							gm.kllist[dialog] += 10 / 100f;
-							// rdlist and rwgllist hold value copies, so the changed copy must be
-							// written back.
-							mm.rdlist[dialog] = renma;
 
 							var gai = mm.rwgllist[dialog];
 							gai.num += renma.gailv_up;
 							mm.rwgllist[dialog] = gai;
 						}
 					}
+					// rdlist holds value copies, so the changed copy is written back on every sale.
+					mm.rdlist[dialog] = renma;
 					gm.ex += 1;
 					// Stall ex is never reset here, so once past ex_max it levels up again on
 					// every sale until ex_max catches up.

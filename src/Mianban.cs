@@ -101,13 +101,11 @@ public class Mianban : MonoBehaviour
         {
             Transform t = LomList._instance.DianPop().transform;
             t.localPosition = dianposlist[i];
-            // The last point gets no segment because it has no next point; line ends sit 1 unit
-            // nearer the camera on z.
-            if (i < dianposlist.Length - 1 && i < yinlilist.Count - 1)
-            {
-                t.GetComponent<LineRenderer>().SetPosition(0, LomList._instance.Diancos.transform.TransformPoint(dianposlist[i]) - new Vector3(0, 0, 1));
-                t.GetComponent<LineRenderer>().SetPosition(1, LomList._instance.Diancos.transform.TransformPoint(dianposlist[i + 1]) - new Vector3(0, 0, 1));
-            }
+            // The last point has no next point, so its segment has zero length (a reused point keeps
+            // no old line); line ends sit 1 unit nearer the camera on z.
+            int n = i < dianposlist.Length - 1 && i < yinlilist.Count - 1 ? i + 1 : i;
+            t.GetComponent<LineRenderer>().SetPosition(0, LomList._instance.Diancos.transform.TransformPoint(dianposlist[i]) - new Vector3(0, 0, 1));
+            t.GetComponent<LineRenderer>().SetPosition(1, LomList._instance.Diancos.transform.TransformPoint(dianposlist[n]) - new Vector3(0, 0, 1));
         }
     }
 

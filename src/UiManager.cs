@@ -293,6 +293,8 @@ public class UiManager : MonoBehaviour
   {
     if (bo)
     {
+      // Reopened, so that the store's OnEnable lists every item again even when it was open.
+      Store.SetActive(false);
       UIMove(Store, Left1_pos.position);
       BtnShow(false);
     }

@@ -114,8 +114,8 @@ public class UnityAdsHelper : MonoBehaviour
       {
         resultCallback = OnUnityAdsDidFinish
       };
-      // The interstitial shares the rewarded callback, so finishing it also grants whatever reward
-      // state last held.
+      // The interstitial shares the rewarded callback; state -1 grants no reward, only the thanks.
+      state = -1;
       Advertisement.Show(myChaye, options);
     }
   }

@@ -283,6 +283,10 @@ public class GameFlowTests : Play
         Assert.Equal(("人流量:77", "今日盈利:5", "今日售额:1"), (mb.renliutxt.text, mb.yinlitxt.text, mb.csnumtxt.text));
         um.MianBanShow();
         Assert.False(mb.gameObject.activeSelf);
+        Assert.False(dc.gameObject.activeInHierarchy);
+        um.MianBanShow();
+        line = Array.Find(dc.GetComponentsInChildren<LineRenderer>(), l => l.transform.localPosition.x == 300);
+        Assert.Equal((new Vector3(300, 0, -1), new Vector3(300, 0, -1)), (line.GetPosition(0), line.GetPosition(1)));
     }
 
     [Fact]

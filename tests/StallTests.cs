@@ -78,6 +78,8 @@ public class StallTests : Play
         Assert.Equal("摊铺等级提升！", Msg);
         Assert.Equal(s0 + 1, gm.stars);
         Assert.Equal(1, C<TaskManager>().tasklist[ItemTxtinfo._instance.GetItemInfoById(dm.id).itemtype - 1].jindu);
+        Dem(dm.id).OnMouseDown();
+        Assert.Equal((2, 1f), (mm.rdlist[0].lv, mm.rdlist[0].ex));
         gm.Boothup();
         Assert.Equal("开 始 摆 摊", gm.Boothbtntxt.text);
         Assert.Equal("", um.WenbenTxt.text);
@@ -439,6 +441,9 @@ public class StallTests : Play
     public void J22_Ads()
     {
         NewGame(0);
+        var ad = C<UnityAdsHelper>();
+        ad.ChayeShow();
+        Assert.Equal("感谢观看！您的观看就是对作者最大的支持！作者在此谢过！", Msg);
         um.RenwuScShow(true);
         C<RenwuDate>(2).BtnDown_Money();
         Assert.Equal(2, mm.rdlist[2].ads_num);
@@ -452,8 +457,8 @@ public class StallTests : Play
         sz.BtnDown();
         Assert.Equal(2.5f, sz.gsmax);
         Assert.Equal(1.5f, Time.timeScale);
-        C<UnityAdsHelper>().ChayeShow();
-        Assert.Equal(3f, sz.gsmax);
+        ad.ChayeShow();
+        Assert.Equal(2.5f, sz.gsmax);
         C<UnityAdsHelper>().BannerShow(true);
         EngineLoop.Run(3);
         Assert.Equal(550, gm.money);

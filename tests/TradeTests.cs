@@ -270,6 +270,8 @@ public class TradeTests : Play
         Assert.Equal(0, s.id);
         Assert.False(s.img.enabled);
         Assert.Equal(498, gm.money);
+        Travel(6);
+        Assert.Equal(ItemTxtinfo._instance.IteminfoDict.Values.Where(i => i.enable == 1).Select(i => i.id), Ids(st.store_cos));
     }
 
     [Fact]
@@ -380,6 +382,12 @@ public class TradeTests : Play
         bg.dn.value = 3;
         bg.BoothCreat();
         Assert.Equal(new[] { 7, 9 }, Ids(bg.bag_cos));
+        bg.dn.value = 2;
+        Bag((4, 2, ""));
+        Travel(6);
+        foreach (var (id, n) in new[] { (5, "3"), (4, "1") }) { Drag(StoreCell(id), bg.OnPointerEnter); Qty(n); gp.BuySell(); }
+        Assert.Equal(new[] { 4, 5 }, Ids(bg.bag_cos));
+        Assert.Equal(new[] { "3", "3" }, Cells(bg.bag_cos).Select(c => c.moneytxt.text));
     }
 
     [Fact]
