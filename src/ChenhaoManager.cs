@@ -97,6 +97,7 @@ public class ChenhaoManager : MonoBehaviour
             _id = SetChid(chdd.options[chdd.value].text);
         }
         chstate = _id;
+        chdd.value = Mathf.Max(0, chlist.FindIndex(x => x.id == _id));
         chdd.captionText.text = chdd.options[chdd.value].text;
         UiManager._instance.chenhaotxt.text = SetChname(chstate);
         ChenhaoShow1();

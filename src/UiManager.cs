@@ -515,11 +515,13 @@ public class UiManager : MonoBehaviour
         }
         if (ChenhaoManager._in.chlist[i].time == 0)
         {
+          if (ChenhaoManager._in.chlist[i].id == ChenhaoManager._in.chstate)//戴着的称号到期才换回称号0
+            ChenhaoManager._in.ChenhaoShow(0, false);
           ChenhaoManager._in.chlist.RemoveAt(i);
-          ChenhaoManager._in.ChenhaoShow(0, false);
           i--;
         }
       }
+      ChenhaoManager._in.Chstart(false);
       if (xinqi > 7)
       {
         xinqi = 1;

@@ -128,8 +128,12 @@ public class GameFlowTests : Play
     {
         NewGame(0);
         ch.chlist.AddRange(new[] { new chenhao1 { id = 1, time = 1 }, new chenhao1 { id = 2, time = 1 }, new chenhao1 { id = 3, time = 3 } });
+        ch.Chstart(false); ch.ChenhaoShow(3);
+        int g = gm.itemtypegailvlist1[0];
         um.hours = 23; um.minutes = 59.99f; EngineLoop.Frame();
         Assert.Equal(new[] { (0, -1), (3, 2) }, ch.chlist.ConvertAll(c => (c.id, c.time)));
+        // Only the worn title's expiry takes it off; the dropdown lists what is left.
+        Assert.Equal((3, 1, g, "生活小能手(2天)"), (ch.chstate, ch.chdd.value, gm.itemtypegailvlist1[0], ch.chdd.options[1].text));
     }
 
     [Fact]

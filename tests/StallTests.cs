@@ -435,6 +435,16 @@ public class StallTests : Play
         Assert.Equal("小有名气", um.chenhaotxt.text);
         Assert.Equal(k0, gm.kladd);
         Assert.Equal(g0, gm.itemtypegailvlist1[0]);
+        // The dropdown is rebuilt and its value follows the worn title.
+        Assert.Equal(("小有名气", 1, 0, "小有名气"), (ch.chdd.options[0].text, ch.chdd.options.Count, ch.chdd.value, ch.chdd.captionText.text));
+        ch.Chenhaoadd(1, 3);
+        ch.ChenhaoShow(1);
+        Assert.Equal((1, "风云人物(3天)"), (ch.chdd.value, ch.chdd.captionText.text));
+        ch.Chenhaoadd(2, 1);
+        um.hours = 23; um.minutes = 59.9f;
+        EngineLoop.Frame();
+        Assert.Equal(new[] { "小有名气", "风云人物(2天)" }, ch.chdd.options.Select(o => o.text));
+        Assert.Equal((1, 1, "风云人物(2天)", k0 + 90), (ch.chstate, ch.chdd.value, um.chenhaotxt.text, gm.kladd));
     }
 
     [Fact]
