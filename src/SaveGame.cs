@@ -73,7 +73,8 @@ public class SaveGame : MonoBehaviour
 
     /// <summary>
     /// Puts slot id into the running game; -1 puts back the starting state. Every stall is closed,
-    /// the title bonus is put on anew, and the bag, booth, title, money and stars views are rebuilt.
+    /// the title bonus is put on anew, the bag, booth, title, money, stars, weekday, weather and staff
+    /// marker views are rebuilt, and the day's takings are cleared.
     /// </summary>
     public void LoadGame(int id)
     {
@@ -136,6 +137,11 @@ public class SaveGame : MonoBehaviour
         BoothManager._in.BoothCreat(0, BoothManager._in.type);
         gm.moneytxt.text = ((int)gm.money).ToString();
         gm.starstxt.text = gm.stars.ToString();
+        um.xingqitx = "星期" + "一二三四五六日"[um.xinqi - 1];
+        um.tianqitxt.text = um.tianqi;
+        ym.GuyuanShow();
+        for (int i = 0; i < Mianban.ytlist.Count; i++)
+            Mianban.ytlist[i] = new Yltype();
     }
 
     //收集当前游戏数据

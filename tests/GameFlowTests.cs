@@ -63,6 +63,7 @@ public class GameFlowTests : Play
         cells[0] = new ItemMoney { itemid = 3, num = 5, money = 12, gudong = "" };
         C<BoothManager>().boothlist[0].bc.Add(new BoothClass { Boothindex = cells });
         YonrenScManager._in.myyrlist.Add(new yritem { bmtype = 2, money = 40, state = 1, nengli = new List<int> { 1, 2, 3, 4, 5, 6, 7 } });
+        YonrenScManager._in.myyrlist.Add(new yritem { bmtype = 0, state = 1, nengli = new List<int>() });
         ch.Chenhaoadd(2, 5);
         ch.ChenhaoShow2(2);
         C<Yinhang>().qkmoney = 300;
@@ -89,6 +90,14 @@ public class GameFlowTests : Play
         Assert.Equal((13, 3), (um.day, um.month));
         Assert.Equal(300f, C<Yinhang>().qkmoney);
         Assert.Equal("挑战2:资金达到10000金币\n剩余时间:13", um.tiaozhantxt.text);
+        // Staff in this district shows the marker; a load in a running game puts back weekday and weather, clears the takings.
+        Assert.True(YonrenScManager._in.guyuan.activeSelf);
+        string tq = um.tianqi;
+        um.hours = 23; um.minutes = 59.99f; EngineLoop.Frame();
+        Mianban.ytlist[0] = new Yltype { money = 77, num = 3 };
+        sg.LoadGame(1);
+        EngineLoop.Frame();
+        Assert.Equal(("09: 00 星期二", tq, tq, 0f), (um.timetxt.text, um.tianqi, um.tianqitxt.text, Mianban.ytlist[0].money));
     }
 
     [Fact]
@@ -188,12 +197,19 @@ public class GameFlowTests : Play
         NewGame(1);
         Settle();
         Assert.Equal("挑战0:资金达到2000金币\n剩余时间:6", um.tiaozhantxt.text);
+        UnityEngine.Random.InitState(6);
         mj.Sleep();
         gm.tiaozhanlist[0] = new Tiaozhan { id = 0, time = 1, money = 2000 };
         gm.money = 2000;
+        YonrenScManager._in.myyrlist.Add(new yritem { bmtype = 0 });
+        YonrenScManager._in.GuyuanShow();
+        Mianban.ytlist[0] = new Yltype { money = 77, num = 3 };
         Settle();
         Assert.Equal(("挑战成功！", "继续挑战", true), (mj.Titiletxt.text, mj.btntxt.text, mj.btn.activeSelf));
         mj.Sleep();
+        EngineLoop.Frame();
+        // The restart puts back Monday, the starting weather, no staff marker and no takings.
+        Assert.Equal(("08: 00 星期一", "晴", false, 0f), (um.timetxt.text, um.tianqitxt.text, YonrenScManager._in.guyuan.activeSelf, Mianban.ytlist[0].money));
         Assert.False(um.Jiesuan.activeSelf);
         Assert.Equal((1, 500f, 8), (sg.Tiaozhan(), gm.money, um.hours));
         Assert.Equal("挑战1:资金达到5000金币\n剩余时间:10", um.tiaozhantxt.text);
