@@ -28,7 +28,7 @@ public class BoothManager : MonoBehaviour {
     private void OnEnable()
     {
         // Label shows how many customer spots the current district has.
-        txt_kenum.text = "摊  前  位  置   " + GameManager._instance.poslist[type].pos.Count + " $100";
+        Weizhitxt();
     }
 
 
@@ -157,6 +157,11 @@ public class BoothManager : MonoBehaviour {
                 GameManager._instance.poslist[type].pos.Add(0);
             }
         }
+        Weizhitxt();
+    }
+
+    void Weizhitxt()
+    {
         if (GameManager._instance.poslist[type].pos.Count < 15)
             txt_kenum.text = "摊  前  位  置   " + GameManager._instance.poslist[type].pos.Count + " $" + (50 * (GameManager._instance.poslist[type].pos.Count - 4));
         else if (GameManager._instance.poslist[type].pos.Count < 21)

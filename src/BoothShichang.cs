@@ -224,8 +224,7 @@ public class BoothShichang : MonoBehaviour
                 if (num >= 0)
                 {
                     bm.boothlist[bm.type].bc.RemoveAt(num);
-                    // The card's position in the list is used as its index in Myboothlist.
-                    Myboothlist[bi.transform.GetSiblingIndex()] = new Boothstate() { id = bi.boothid, state = 3, type = bm.type };
+                    Myboothlist[Myboothlist.IndexOf(new Boothstate() { id = bi.boothid, state = 2, type = bm.type })] = new Boothstate() { id = bi.boothid, state = 3, type = bm.type };
                     bi.Setid(bi.boothid, 3);
                 }
                 else if (num == -2)
@@ -247,7 +246,7 @@ public class BoothShichang : MonoBehaviour
                 }
                 else
                 {
-                    Myboothlist[bi.transform.GetSiblingIndex()] = new Boothstate() { id = bi.boothid, state = 2, type = bm.type };
+                    Myboothlist[Myboothlist.IndexOf(new Boothstate() { id = bi.boothid, state = 3, type = bm.type })] = new Boothstate() { id = bi.boothid, state = 2, type = bm.type };
                     bm.boothlist[bm.type].bc.Add(new BoothClass() { Boothindex = new ItemMoney[bi.voluem] });
                     bi.Setid(bi.boothid, 2);
                 }
@@ -299,7 +298,10 @@ public class BoothShichang : MonoBehaviour
             {
                 // Buying a rented booth charges its price as a new purchase does.
                 if (GameManager._instance.Moneychange(-bi.buymoney * GameManager._instance.beishu))
-                    Myboothlist[bi.transform.GetSiblingIndex()] = new Boothstate() { id = bi.boothid, state = 2, type = bm.type };
+                {
+                    Myboothlist[Myboothlist.IndexOf(new Boothstate() { id = bi.boothid, state = 1, type = bm.type })] = new Boothstate() { id = bi.boothid, state = 2, type = bm.type };
+                    bi.Setid(bi.boothid, 2);
+                }
                 else
                     Xinxi_ui._instance.TextShow("金币不足,无法进行购买");
             }

@@ -82,6 +82,20 @@ public class TradeTests : Play
         Assert.Equal("480", gm.moneytxt.text);
         Assert.Empty(bs.Myboothlist);
         Assert.False(Card(0).gameObject.activeSelf);
+        // A bought 住宅区 booth stays as it is while the rented 菜市场 booth is bought, leased out, recalled.
+        gm.money = 3000;
+        View(true); Card(2).Choose(); bs.Buy();
+        Travel(1);
+        um.hours = 7;
+        Rent(0);
+        var home = new Boothstate { id = 3, state = 2, type = 0 };
+        View(false); Card(0).Choose(); bs.Buy();
+        Assert.Equal(new[] { home, new Boothstate { id = 1, state = 2, type = 1 } }, bs.Myboothlist);
+        foreach (int st in new[] { 3, 2 })
+        {
+            View(false); Card(0).Choose(); bs.Zuling();
+            Assert.Equal(new[] { home, new Boothstate { id = 1, state = st, type = 1 } }, bs.Myboothlist);
+        }
     }
 
     [Fact]
@@ -112,6 +126,8 @@ public class TradeTests : Play
         Card(0).Choose();
         bs.Buy();
         Assert.Equal(700, gm.money);
+        Assert.Equal("已购买", Card(0).stateTxt.text);
+        Assert.Equal("出售", bs.buytxt.text);
         View(false);
         Card(0).Choose();
         bs.Zuling();
@@ -169,6 +185,8 @@ public class TradeTests : Play
     public void J7_CustomerSpotPrices()
     {
         NewGame(0);
+        um.Boothshow(true);
+        Assert.Equal("摊  前  位  置   5 $50", bm.txt_kenum.text);
         var pos = gm.poslist[0].pos;
         while (pos.Count < 14) pos.Add(0);
         gm.money = 499;
@@ -190,6 +208,10 @@ public class TradeTests : Play
         bm.Boothweizhi();
         Assert.Equal(21, pos.Count);
         Assert.Equal(0, gm.stars);
+        um.Boothshow(false);
+        EngineLoop.Run(2);
+        um.Boothshow(true);
+        Assert.Equal("摊  前  位  置   21 Max", bm.txt_kenum.text);
     }
 
     [Fact]
