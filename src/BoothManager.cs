@@ -107,9 +107,10 @@ public class BoothManager : MonoBehaviour {
                 pool.GetComponent<Item>().Dingjia(boothlist[type].bc[Boothindex].Boothindex[i].num);
             }
         }
-        // If nothing was shown, booth 0 is rebuilt whenever the district has any booth.
-        if(booth_cos.childCount == 0 && Boothindex == 0 && boothlist[type].bc.Count > 0)
+        // An index outside this district's booth list falls back to its first booth.
+        if(Boothindex >= boothlist[type].bc.Count && boothlist[type].bc.Count > 0)
         {
+            Boothindex = 0;
             for (int i = 0; i < boothlist[type].bc[Boothindex].Boothindex.Length; i++)
             {
                 GameObject pool = LomList._instance.ItemPop();

@@ -177,15 +177,15 @@ public class GameManager : MonoBehaviour {
             dao++;
         }
 
-        // z counts the extra cells already taken by multi-cell items, which shifts where the next
-        // item starts.
-        z = 0;
+        // z walks to the next free cell for each unit and each of its extra cells.
+        z = indexkong;
         //添加物品
         for (int i = 0; i < kong && i < dao; i++) {
             // An empty bag slot stocks nothing.
             if (bg.baglist[i].id == 0) continue;
             //添加商品
-            bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[indexkong + i + z] =
+            while (bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[z].itemid != 0) z++;
+            bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[z] =
                 new ItemMoney() {
                     itemid = bg.baglist[i].id,
                     money = SetMoney(bg.baglist[i].id, bg.baglist[i].gudong),
@@ -196,7 +196,8 @@ public class GameManager : MonoBehaviour {
             for (int j = 1; j <= SetVolume(bg.baglist[i].id) - 1; j++) {
                 z++;
                 kong--;
-                bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[indexkong + i + z] =
+                while (bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[z].itemid != 0) z++;
+                bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[z] =
                     new ItemMoney() {
                         itemid = -bg.baglist[i].id,
                         money = 0,

@@ -228,6 +228,7 @@ public class Goumai_Panel : MonoBehaviour {
         int chushu;
         for (int i = 0; i < bm.booth_cos.childCount; i++) {
             Item it = bm.booth_cos.GetChild(i).GetComponent<Item>();
+            if (!it.gameObject.activeSelf) continue;
             if (it.id == items.id && it.num < 30) {
                 kongobj.Add(it);
             } else if (it.id == -items.id && it.num < 30) {
@@ -236,6 +237,7 @@ public class Goumai_Panel : MonoBehaviour {
         }
         for (int i = 0; i < bm.booth_cos.childCount; i++) {
             Item it = bm.booth_cos.GetChild(i).GetComponent<Item>();
+            if (!it.gameObject.activeSelf) continue;
             if (it.id == 0) {
                 kongobj.Add(it);
                 kongitem.Add(it);
@@ -251,8 +253,8 @@ public class Goumai_Panel : MonoBehaviour {
                 chushu = items.volume;
                 // The chosen head cell is taken out of kongitem so it cannot also be used as an
                 // extra cell of the same unit.
-                kongitem.Remove(kongobj[0]);
-                if (items.volume <= kongobj.Count + kongitem.Count) {
+                if (kongobj.Count > 0) kongitem.Remove(kongobj[0]);
+                if (kongobj.Count > 0 && items.volume - 1 <= kongitem.Count) {
                     bg.Bagnum(itemid, -1, gudong);
                     bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[kongobj[0].index] =
                         new ItemMoney() {
@@ -303,6 +305,7 @@ public class Goumai_Panel : MonoBehaviour {
         int chushu;
         for (int i = 0; i < bm.booth_cos.childCount; i++) {
             Item it = bm.booth_cos.GetChild(i).GetComponent<Item>();
+            if (!it.gameObject.activeSelf) continue;
             if (it.id == itemid) {
                 kongobj.Add(it);
             } else if (it.id == -itemid) {

@@ -178,6 +178,21 @@ public class TradeTests : Play
         bm.Boothweizhi();
         Assert.Equal(420, gm.money);
         Assert.Equal("摊  前  位  置   6 $100", bm.txt_kenum.text);
+        // Back on booth 1, the pooled cells of booth 2 left hidden in booth_cos take nothing.
+        Bag((1, 200, ""), (3, 1, ""));
+        EventSystem.current.SetSelectedGameObject(Kids(bm.boothbtn_cos)[0].gameObject);
+        bm.Booth_zhihuan();
+        Stock(0, "200");
+        Assert.Equal(new[] { 30, 30, 30, 30, 30, 30 }, Booth().Boothindex.Select(m => m.num));
+        Assert.Equal(20, bg.baglist[0].num);
+        // A district whose only booth is booth 1 shows it after booth 2 was open elsewhere.
+        EventSystem.current.SetSelectedGameObject(Kids(bm.boothbtn_cos)[1].gameObject);
+        bm.Booth_zhihuan();
+        Travel(1);
+        Rent(0);
+        Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, Ids(bm.booth_cos));
+        gm.YijianShangjia();
+        Assert.Equal(new[] { 1, 3, 0, 0, 0, 0 }, Ids(bm.booth_cos));
     }
 
     // Spots 5..14 cost 50 per spot past 4 in money, 15..20 cost 5 per spot past 14 in stars, then Max.
@@ -350,6 +365,15 @@ public class TradeTests : Play
         gp.BuySell();
         Assert.Equal("20", c0.moneytxt.text);
         Assert.Equal(15, bg.baglist[0].num);
+        // Goods taken back leave a gap before a fan; one touch puts each unit in the next free cell.
+        Bag((7, 2, ""), (1, 15, ""));
+        Stock(0, "1");
+        Drag(c0, bg.OnPointerEnter);
+        Qty("25");
+        gp.BuySell();
+        Assert.Equal(new[] { 0, 0, 7, -7, 0, 0 }, Ids(bm.booth_cos));
+        gm.YijianShangjia();
+        Assert.Equal(new[] { 7, -7, 7, -7, 1, 0 }, Ids(bm.booth_cos));
     }
 
     // A multi-cell item takes extra cells, a cell holds 30, a full booth refuses.
@@ -358,11 +382,19 @@ public class TradeTests : Play
     {
         NewGame(0);
         Rent(0);
-        Bag((7, 2, ""), (1, 200, ""), (2, 5, ""));
+        Bag((7, 2, ""), (1, 200, ""), (2, 5, ""), (9, 1, ""));
         Stock(0, "2");
         Assert.Equal(new[] { 7, -7, 0, 0, 0, 0 }, Ids(bm.booth_cos));
         Assert.Equal(2, Booth().Boothindex[1].num);
-        Stock(1, "120");
+        Stock(1, "60");
+        // A TV needs three cells: two free ones refuse it.
+        Stock(3, "1");
+        Assert.Equal("该摊位剩余空间不足", gp.Tishitxt.text);
+        Assert.Equal(new[] { 7, -7, 1, 1, 0, 0 }, Ids(bm.booth_cos));
+        Assert.Equal(1, bg.baglist[3].num);
+        // More than fit: what fits goes on, the rest stays in the bag.
+        Stock(1, "140");
+        Assert.Equal("该摊位剩余空间不足", gp.Tishitxt.text);
         Assert.Equal(new[] { 7, -7, 1, 1, 1, 1 }, Ids(bm.booth_cos));
         Assert.Equal(new[] { 30, 30, 30, 30 }, Booth().Boothindex.Skip(2).Select(m => m.num));
         Assert.Equal(80, bg.baglist[1].num);
