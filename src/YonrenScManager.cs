@@ -288,10 +288,9 @@ public class YonrenScManager : MonoBehaviour
             }
             else
             {
-                // Firing removes the entry by the row index, which is valid only while the shown
-                // list is myyrlist in its current order.
+                // Firing removes the entry by the row index; the rebuild renumbers the other rows.
                 myyrlist.RemoveAt(yi.index);
-                Destroy(yi.gameObject);
+                Show();
                 GuyuanShow();
             }
         }
@@ -331,7 +330,7 @@ public class YonrenScManager : MonoBehaviour
                 y.bmtype = _bt;
                 myyrlist.Add(y);
                 yrlist.RemoveAt(yi.index);
-                LomList._instance.YrPush(yi.gameObject);
+                Show();
                 TextShow();
                 GuyuanShow();
             }

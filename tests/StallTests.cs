@@ -311,7 +311,7 @@ public class StallTests : Play
         Assert.Equal("人才市场", ym.myguyontxt.text);
         Assert.Empty(Rows());
         ym.Show_btn();
-        var row = Rows()[0];
+        var row = Rows().MinBy(r => r.index);
         float wage = row.money;
         int n = ym.yrlist.Count;
         row.Choose();
@@ -324,9 +324,22 @@ public class StallTests : Play
         Assert.Equal(0, ym.myyrlist.Single().bmtype);
         Assert.True(ym.guyuan.activeSelf);
         Assert.False(ym.diaopai.activeSelf);
+        // After a hire or a fire the rows are rebuilt: a later row hires the one it shows.
+        row = Rows().MaxBy(r => r.index);
+        float w2 = row.money;
+        var sk = row.nenglilist;
+        gm.money = w2;
+        row.Choose();
+        ym.OnGuyon();
+        C<Diaopai>().BtnDown();
+        Assert.Equal(0, gm.money);
+        Assert.Equal((w2, sk), (ym.myyrlist[1].money, ym.myyrlist[1].nengli));
         ym.Show_btn();
-        Rows()[0].Choose();
+        Rows().MinBy(r => r.index).Choose();
         Assert.Equal("解雇", ym.guyontxt.text);
+        ym.OnGuyon();
+        EngineLoop.Frame();
+        Rows().Single().Choose();
         ym.OnGuyon();
         Assert.Empty(ym.myyrlist);
         Assert.False(ym.guyuan.activeSelf);
