@@ -149,6 +149,8 @@ public class Meirijiesuan : MonoBehaviour
             UiManager._instance.hours = 8;
             UiManager._instance.minutes = 60;
             UiManager._instance.TimeShow();
+            // A month change that went bankrupt (Yinhang.Shouqian paused the game) is not saved.
+            if (Time.timeScale == 0) { state = -1; pochantxt.text = "破产！"; btntxt.text = "确定"; return; }
             SaveGame._instance.SavesGame();
             gameObject.SetActive(false);
         }

@@ -33,12 +33,12 @@ public class Yinhang : MonoBehaviour
   {
     try
     {
-      // Bad input leaves infd at its previous value, because the parse error is swallowed.
+      // Bad input sets infd to 0, so nothing is lent.
       infd = int.Parse(infdTxt.text);
     }
     catch
     {
-
+      infd = 0;
     }
     // The warning shows when the new loan would push debt past the limit. Btn checks the same rule
     // again.
@@ -85,7 +85,7 @@ public class Yinhang : MonoBehaviour
         xinyonLv--;
       }
       Xinxi_ui._instance.TextShow("资金不足以还款,之后每日需付额外支付违约金$"+qkmoney*0.05f);
-      // If even the 5% penalty cannot be paid, money is zeroed and the game ends paused.
+      // If even the 5% penalty cannot be paid, money is zeroed and the game pauses for bankruptcy.
       if (!GameManager._instance.Moneychange(-qkmoney*0.05f))
       {
         GameManager._instance.money = 0;

@@ -266,7 +266,10 @@ public class StallTests : Play
         Assert.Equal(1100, gm.money);
         yh.Huankuan();
         Assert.Equal(1070, gm.money);
-        yh.infdTxt.text = "400";
+        yh.infdTxt.text = "100"; yh.Show(); yh.Btn();
+        yh.infdTxt.text = "abc"; yh.Show(); yh.Btn();
+        Assert.Equal(700, yh.qkmoney);
+        yh.infdTxt.text = "300";
         yh.Show();
         yh.Btn();
         um.day = 31;
@@ -288,12 +291,19 @@ public class StallTests : Play
         Assert.Equal(10, gm.money);
         Assert.Equal(0, yh.xinyonLv);
         Assert.Equal("资金不足以还款,之后每日需付额外支付违约金$50", Msg);
-        yh.yh_ex = 1000; um.day = 31;
+        // The month changes in the Sleep after day 30's settlement: bankrupt there, unsaved, then the title.
+        yh.yh_ex = 1000; um.day = 30; um.hours = 21; um.minutes = 59.99f;
         EngineLoop.Frame();
+        var mj = C<Meirijiesuan>();
+        mj.Sleep();
         Assert.Equal(0, gm.money);
         Assert.StartsWith("由于你无法偿还银行违约金", Msg);
         Assert.True(um.Jiesuan.activeSelf);
         Assert.Equal(0, Time.timeScale);
+        Assert.Equal(("破产！", "确定"), (mj.pochantxt.text, mj.btntxt.text));
+        Assert.False(SaveGame._instance.CundangNum(0));
+        mj.Sleep();
+        Assert.True(um.kaishijiemian.activeSelf);
     }
 
     [Fact]
