@@ -138,6 +138,15 @@ public class BagManager : MonoBehaviour {
 
     public void OnPointerEnter()
     {
+        // A filter that shows nothing can leave the bag with no cell: a hidden empty bag cell still
+        // marks the drop as onto the bag.
+        if (bag_cos.childCount == 0)
+        {
+            GameObject pool = LomList._instance.ItemPop();
+            pool.transform.SetParent(bag_cos, false);
+            pool.GetComponent<Item>().Initialize(0, "", 1);
+            LomList._instance.ItemPush(pool);
+        }
         ItemIcon._instance.item = bag_cos.GetChild(0).GetComponent<Item>();
     }
 

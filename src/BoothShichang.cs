@@ -88,12 +88,14 @@ public class BoothShichang : MonoBehaviour
                 {
                     LomList._instance.BoothitemPush(boothitemcos.GetChild(i).gameObject);
                 }
-                // Unlike the first branch, this list is not filtered by district.
                 for (int i = 0; i < Myboothlist.Count; i++)
                 {
-                    GameObject pool = LomList._instance.BoothitemPop();
-                    pool.GetComponent<BoothItem>().Setid(Myboothlist[i].id, Myboothlist[i].state);
-                    pool.transform.SetParent(boothitemcos, false);
+                    if (Myboothlist[i].type == bm.type)
+                    {
+                        GameObject pool = LomList._instance.BoothitemPop();
+                        pool.GetComponent<BoothItem>().Setid(Myboothlist[i].id, Myboothlist[i].state);
+                        pool.transform.SetParent(boothitemcos, false);
+                    }
                 }
                 typetxt.text = "我的摊位";
                 txt.text = "摊位市场";

@@ -96,6 +96,10 @@ public class TradeTests : Play
             View(false); Card(0).Choose(); bs.Zuling();
             Assert.Equal(new[] { home, new Boothstate { id = 1, state = st, type = 1 } }, bs.Myboothlist);
         }
+        // The market button pressed on the open market lists my booths of this district only.
+        View(true); bs.BoothitemCreat(true);
+        Assert.Equal("我的摊位", bs.typetxt.text);
+        Assert.Equal(new[] { 1 }, Kids(bs.boothitemcos).Select(c => c.GetComponent<BoothItem>().boothid));
     }
 
     [Fact]
@@ -436,11 +440,13 @@ public class TradeTests : Play
         bg.dn.value = 3;
         bg.BoothCreat();
         Assert.Equal(new[] { 7, 9 }, Ids(bg.bag_cos));
+        // A filter that shows nothing: the store takes the pooled cells, and a drop onto the bag still buys.
         bg.dn.value = 2;
-        Bag((4, 2, ""));
+        Bag((1, 2, ""));
         Travel(6);
-        foreach (var (id, n) in new[] { (5, "3"), (4, "1") }) { Drag(StoreCell(id), bg.OnPointerEnter); Qty(n); gp.BuySell(); }
-        Assert.Equal(new[] { 4, 5 }, Ids(bg.bag_cos));
+        Assert.Equal(0, bg.bag_cos.childCount);
+        foreach (var (id, n) in new[] { (5, "3"), (4, "1"), (4, "2") }) { Drag(StoreCell(id), bg.OnPointerEnter); Qty(n); gp.BuySell(); }
+        Assert.Equal(new[] { 5, 4 }, Ids(bg.bag_cos));
         Assert.Equal(new[] { "3", "3" }, Cells(bg.bag_cos).Select(c => c.moneytxt.text));
     }
 
