@@ -217,7 +217,7 @@ public static class Scene0
         ym.myguyontxt = BtnTxt("SwitchBtn", rc.transform, "我的雇员", -200, -300);
         ym.tiaopaibtn = Btn("tiaopaibtn", rc.transform, "调派", false, 400, -300);
         ym.yrcos = lom.yrcos = Go("yrcos", rc.transform).transform;
-        ym.dd = Dd("dd", rc.transform, "$100以下", "$100-300", "$300-500", "$500-800", "$1000以上");
+        ym.dd = Dd("dd", rc.transform, "$100以下", "$100-300", "$300-500", "$500-800", "$800以上");
         ym.type = true;
         ym.yrlist = new List<yritem>();
         ym.myyrlist = new List<yritem>();

@@ -145,13 +145,12 @@ public class BoothShichang : MonoBehaviour
             }
             if (bi.state == 0)
             {
-                // The limit is checked before any rent is charged. The rent is multiplied by beishu
-                // here as well as in the price shown on the card.
+                // The limit is checked before any rent is charged. The card's rent already holds beishu.
                 if (_num >= 8)
                 {
                     Xinxi_ui._instance.TextShow("该地区的可出摊数已达到上限，无法继续租赁");
                 }
-                else if (GameManager._instance.Moneychange(-bi.zumoney * GameManager._instance.beishu))
+                else if (GameManager._instance.Moneychange(-bi.zumoney))
                 {
                     Myboothlist.Add(new Boothstate() { id = bi.boothid, state = 1, type = bm.type });
                     // Each active booth gets its own item array, sized to the booth's cells.
@@ -278,7 +277,7 @@ public class BoothShichang : MonoBehaviour
             }
             if (bi.state == 0)
             {
-                if (GameManager._instance.Moneychange(-bi.buymoney * GameManager._instance.beishu))
+                if (GameManager._instance.Moneychange(-bi.buymoney))
                 {
                     // At the limit, a bought booth is still added, but leased out, with no item
                     // array.
@@ -299,7 +298,7 @@ public class BoothShichang : MonoBehaviour
             else if (bi.state == 1)
             {
                 // Buying a rented booth charges its price as a new purchase does.
-                if (GameManager._instance.Moneychange(-bi.buymoney * GameManager._instance.beishu))
+                if (GameManager._instance.Moneychange(-bi.buymoney))
                 {
                     Myboothlist[Myboothlist.IndexOf(new Boothstate() { id = bi.boothid, state = 1, type = bm.type })] = new Boothstate() { id = bi.boothid, state = 2, type = bm.type };
                     bi.Setid(bi.boothid, 2);
@@ -332,8 +331,8 @@ public class BoothShichang : MonoBehaviour
                 if (num >= 0)
                 {
                     LomList._instance.BoothitemPush(bi.gameObject);
-                    // Selling refunds the full purchase price, times beishu.
-                    GameManager._instance.Moneychange(bi.buymoney * GameManager._instance.beishu);
+                    // Selling refunds the full purchase price shown on the card.
+                    GameManager._instance.Moneychange(bi.buymoney);
                     bm.boothlist[bm.type].bc.RemoveAt(num);
                     Myboothlist.Remove(new Boothstate() { id = bi.boothid, state = 2, type = bm.type });
                 }

@@ -27,7 +27,11 @@ public class ChenhaoManager : MonoBehaviour
         if (add)
             chlist.Add(new chenhao1() { id = _id, time = _time });
         else
+        {
+            if (_id == chstate)//摘掉戴着的称号换回称号0
+                ChenhaoShow(0);
             chlist.Remove(new chenhao1() { id = _id, time = _time });
+        }
         // Rebuilds the dropdown without reapplying the load-time bonus path.
         Chstart(false);
     }
@@ -98,7 +102,7 @@ public class ChenhaoManager : MonoBehaviour
         }
         chstate = _id;
         chdd.value = Mathf.Max(0, chlist.FindIndex(x => x.id == _id));
-        chdd.captionText.text = chdd.options[chdd.value].text;
+        chdd.captionText.text = chdd.options.Count > 0 ? chdd.options[chdd.value].text : "";
         UiManager._instance.chenhaotxt.text = SetChname(chstate);
         ChenhaoShow1();
     }

@@ -232,13 +232,16 @@ public class Demand : MonoBehaviour
 
 	public void OnMouseDown()
 	{
-
-		// Only the first matching slot is sold from; the method returns after it.
+		// A card already sold sells nothing more while it flies away.
+		if (state) return;
+		// Only the first matching slot is sold from; the method returns after it. When Panduan has
+		// found one within the budget (c_money), only such a slot is taken.
 		for (var i = 0; i < bm.boothlist[bmtype].bc.Count; i++)
 		{
 			for (var j = 0; j < bm.boothlist[bmtype].bc[i].Boothindex.Length; j++)
 			{
-				if (bm.boothlist[bmtype].bc[i].Boothindex[j].itemid == id)
+				if (bm.boothlist[bmtype].bc[i].Boothindex[j].itemid == id &&
+				    (!c_money || bm.boothlist[bmtype].bc[i].Boothindex[j].money <= money * growth))
 				{
 					var iteminfo = YonrenScManager._in.Setshux(bmtype);
 					// The coin flight and task credit only play while the card is visible, but the
@@ -375,9 +378,9 @@ public class Demand : MonoBehaviour
 	private void MoneyItemCreat(float a)
 	{
 		var x = (int)a / 100;
-		var y = ((int)a - x) / 10;
-		var z = (int)a - x - y;
-		var b = (int)((a - x - y - z) * 10);
+		var y = ((int)a - x * 100) / 10;
+		var z = (int)a - x * 100 - y * 10;
+		var b = (int)((a - (int)a) * 10);
 		for (var i = 0; i < x; i++)
 		{
 			var moneyItem = LomList._instance.MoneyPop();

@@ -113,6 +113,8 @@ public class Dialog : MonoBehaviour
 			}
 			if (time >= time_s)
 			{
+				// The served check stops too, so Move runs only once.
+				StopCoroutine("Panduan");
 				Move();
 				time = 0;
 			}

@@ -183,13 +183,15 @@ public class GameManager : MonoBehaviour {
         for (int i = 0; i < kong && i < dao; i++) {
             // An empty bag slot stocks nothing.
             if (bg.baglist[i].id == 0) continue;
+            // An ungraded antique gets the grade SetMoney rolls for its price.
+            string gd = bg.baglist[i].gudong;
             //添加商品
             while (bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[z].itemid != 0) z++;
             bm.boothlist[bm.type].bc[bm.Boothindex].Boothindex[z] =
                 new ItemMoney() {
                     itemid = bg.baglist[i].id,
-                    money = SetMoney(bg.baglist[i].id, bg.baglist[i].gudong),
-                    gudong = bg.baglist[i].gudong,
+                    money = SetMoney(bg.baglist[i].id, ref gd),
+                    gudong = gd,
                     num = 1,
                 };
             //添加多格商品
@@ -201,7 +203,7 @@ public class GameManager : MonoBehaviour {
                     new ItemMoney() {
                         itemid = -bg.baglist[i].id,
                         money = 0,
-                        gudong = bg.baglist[i].gudong,
+                        gudong = gd,
                         num = 1,
                     };
             }
@@ -220,7 +222,7 @@ public class GameManager : MonoBehaviour {
         return iteminfo.volume;
     }
     //物品金额设置
-    private float SetMoney(int _id, string gudong) {
+    private float SetMoney(int _id, ref string gudong) {
         iteminfo = ItemTxtinfo._instance.GetItemInfoById(_id);
         if (iteminfo == null) {
             return 0;
@@ -561,7 +563,7 @@ public class GameManager : MonoBehaviour {
         }
         rd2 = UnityEngine.Random.Range(0, il[il.Count - 1].max);
         for (int i = 0; i < il.Count; i++) {
-            if (rd2 >= il[i].min && rd2 <= il[i].max) {
+            if (rd2 >= il[i].min && rd2 < il[i].max) {
                 rd = il[i].typeid;
                 break;
             }

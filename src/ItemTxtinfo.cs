@@ -36,14 +36,12 @@ public class ItemTxtinfo : MonoBehaviour {
 
             //创建类对象，并初始化属性，注意数据转换
             Items info = new Items();
-            // Parsed outside the try, so a bad id throws out of Awake and the remaining lines are
-            // not loaded.
-            info.id =int.Parse(rowArray[0]);
             // Columns: id, name, type, wholesale, market, lanxing, volume, gailv, ratio, enable. A
-            // short row, a bad value or a duplicate id is skipped and logged, so the first copy of
-            // an id wins.
+            // short row, a bad id or value or a duplicate id is skipped and logged, so the first copy
+            // of an id wins.
             try
             {
+                info.id =int.Parse(rowArray[0]);
                 info.itemname = rowArray[1];
                 info.itemtype = int.Parse(rowArray[2]);
                 info.pifa_money = float.Parse(rowArray[3]);

@@ -38,8 +38,8 @@ public class NetworkTime : MonoBehaviour
                 DateTime dt = DateTime.MinValue;
                 dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(System.Convert.ToDouble(sr));
                 
-                // Parts are joined without padding, so different dates can yield the same string.
-                mothstr = dt.Year.ToString() + dt.Month.ToString() + dt.Day.ToString();
+                // Month and day are padded to two digits, so each date gives its own string.
+                mothstr = dt.Year.ToString() + dt.Month.ToString("00") + dt.Day.ToString("00");
                 tm.Chongzhi(mothstr);
                 GameManager._instance.time_str = mothstr;
                 StopCoroutine("GetTime");

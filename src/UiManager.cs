@@ -205,11 +205,11 @@ public class UiManager : MonoBehaviour
       if (wenbenindex >= 7)
       {
         // Adds the trip time in minutes to the clock. E.g. vi.time 95 adds 1 hour and 35 minutes.
-        // Minutes may pass 59 here, and TimeShow rolls them over on the next frame.
-        hours += (int)vi.time / 60;
-        minutes += vi.time % 60;
+        // TimeShow rolls each whole hour over, so the events of every hour passed still fire.
+        minutes += vi.time;
+        while (minutes > 59 && hours < 21) TimeShow();
         // Arrival is capped at 21:59 so the 22:00 settlement still runs on this day.
-        if (hours >= 22)
+        if (minutes > 59)
         {
           hours = 21;
           minutes = 59;
@@ -421,7 +421,7 @@ public class UiManager : MonoBehaviour
     // One game minute passes per 1/1.5 real seconds scaled by timeScale. A game hour takes about
     // 40 real seconds.
     minutes += Time.deltaTime * 1.5f;
-    // Each rollover adds exactly one hour, even if minutes has gone well past 59 after travel.
+    // Each rollover adds one hour and keeps the minutes past it.
     if (minutes > 59)
     {
       hours++;
@@ -440,7 +440,7 @@ public class UiManager : MonoBehaviour
         timeimg.color = new Color(0, 0, 200f / 255f, 40f / 255f);
         gm.guoke_times = 9;
       }
-      minutes = 0;//分钟走整
+      minutes = Mathf.Max(0, minutes - 60);//分钟走整
       Renliubiandong();
 
       if (hours == 20)

@@ -24,8 +24,7 @@ public class UnityAdsHelper : MonoBehaviour
   {
     // Initializes Unity Ads in non-test mode with the configured game ID.
     Advertisement.Initialize(androidGameID, false);
-    // Paid once per banner-loaded stretch: +2 money every 1.4 s while the banner stays loaded. The
-    // loop ends for good if the banner is not loaded at start.
+    // +2 money every 1.4 s while the banner is loaded.
     StartCoroutine("MoneyAdd");
   }
   public void BannerShow(bool _bo)
@@ -37,6 +36,7 @@ public class UnityAdsHelper : MonoBehaviour
     else
     {
       StopCoroutine("ShowBannerWhenReady");
+      Advertisement.Banner.Hide();
     }
   }
   public void ShowRewardedVideo(int id, object _rd = null)
@@ -121,10 +121,11 @@ public class UnityAdsHelper : MonoBehaviour
   }
   IEnumerator MoneyAdd()
   {
-    while (Advertisement.Banner.isLoaded)
+    while (true)
     {
       yield return new WaitForSeconds(1.4f);
-      GameManager._instance.Moneychange(2);
+      if (Advertisement.Banner.isLoaded)
+        GameManager._instance.Moneychange(2);
     }
   }
 

@@ -77,10 +77,10 @@ public class Yinhang : MonoBehaviour
     else
     {
       yh_ex -= (int)qkmoney;
-      if (yh_ex <= -(yh_exmax/2))
+      if (yh_ex <= -(yh_exmax/2) && xinyonLv > 0)
       {
         // Dropping a level divides by the current level first, which undoes the multiply done on
-        // level-up. At level 0 this divides by zero.
+        // level-up. Level 0 is the lowest.
         yh_exmax /= xinyonLv;
         xinyonLv--;
       }

@@ -227,7 +227,7 @@ public class YonrenScManager : MonoBehaviour
     //显示的雇员判断
     private bool DDpanding(float _moeny)
     {
-        // The dropdown order sets the wage bands. Wages between 800 and 1000 fit no band.
+        // The dropdown order sets the wage bands; the last takes every wage above 800.
         switch (dd.value)
         {
             case 0:
@@ -247,7 +247,7 @@ public class YonrenScManager : MonoBehaviour
                     return true;
                 break;
             case 4:
-                if (_moeny >= 1000)
+                if (_moeny > 800)
                     return true;
                 break;
         }

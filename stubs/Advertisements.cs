@@ -26,6 +26,7 @@ namespace UnityEngine.Advertisements
             public static bool isLoaded => false;
             public static void SetPosition(BannerPosition position) { }
             public static void Show(string placementId) { }
+            public static void Hide(bool destroy = false) { }
         }
     }
 }

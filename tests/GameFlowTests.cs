@@ -355,6 +355,6 @@ public class GameFlowTests : Play
     static string Today()
     {
         var dt = new DateTime(1970, 1, 1).ToLocalTime().AddMilliseconds(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
-        return "" + dt.Year + dt.Month + dt.Day;
+        return dt.Year + dt.ToString("MMdd");
     }
 }

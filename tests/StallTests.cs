@@ -68,6 +68,8 @@ public class StallTests : Play
         Assert.InRange(dm.money, cells[j].money, 1000);
         float m0 = gm.money, s0 = gm.stars;
         dm.OnMouseDown();
+        // A sold card sells nothing more while it flies away.
+        dm.OnMouseDown();
         Assert.Equal(m0 + cells[j].money * 1.05f + 0.5f, gm.money, 3);
         Assert.StartsWith("1、你于" + um.hours + ":", DealXinxi._in.xinxi_txt.text);
         Assert.Contains("售卖<color=red>" + ItemTxtinfo._instance.GetItemInfoById(dm.id).itemname + "</color>  获得$", DealXinxi._in.xinxi_txt.text);
@@ -199,6 +201,8 @@ public class StallTests : Play
         Assert.Equal("108分", taxi.timetxt.text);
         Assert.Equal("$28", taxi.moneytxt.text);
         gm.chepiao = 0;
+        // Leaving at 8:50, the clock keeps the minutes past each hour and 9:00's daylight still comes.
+        um.minutes = 50; gm.guoke_times = 7;
         float t0 = um.hours * 60 + um.minutes;
         taxi.Choose();
         Assert.Equal(472, gm.money);
@@ -207,6 +211,7 @@ public class StallTests : Play
         Assert.StartsWith("加载中", um.WenbenTxt.text);
         EngineLoop.Run(2.1f);
         Assert.InRange(um.hours * 60 + um.minutes - t0, 108, 112);
+        Assert.Equal(3, gm.guoke_times);
         Assert.Equal("批发市场", gm.bm.posnameTxt.text);
         Assert.True(um.Store.activeSelf && um.Bag.activeSelf);
         Assert.False(um.Map.activeSelf || um.LoadObj.activeSelf);
@@ -291,6 +296,10 @@ public class StallTests : Play
         Assert.Equal(10, gm.money);
         Assert.Equal(0, yh.xinyonLv);
         Assert.Equal("资金不足以还款,之后每日需付额外支付违约金$50", Msg);
+        // Level 0 is the lowest: a second default keeps it.
+        gm.money = 60; um.day = 31;
+        EngineLoop.Frame();
+        Assert.Equal(0, yh.xinyonLv);
         // The month changes in the Sleep after day 30's settlement: bankrupt there, unsaved, then the title.
         yh.yh_ex = 1000; um.day = 30; um.hours = 21; um.minutes = 59.99f;
         EngineLoop.Frame();
@@ -365,7 +374,7 @@ public class StallTests : Play
         um.RencaiScShow(true);
         EngineLoop.Frame();
         var counts = Enumerable.Range(0, 5).Select(b => { ym.dd.value = b; ym.Show(); return Rows().Count; });
-        Assert.Equal(new[] { 1, 2, 1, 1, 1 }, counts.ToArray());
+        Assert.Equal(new[] { 1, 2, 1, 1, 2 }, counts.ToArray());
         ym.dd.value = 4;
         ym.Show();
         Rows()[0].Choose();
@@ -468,6 +477,11 @@ public class StallTests : Play
         EngineLoop.Frame();
         Assert.Equal(new[] { "小有名气", "风云人物(2天)" }, ch.chdd.options.Select(o => o.text));
         Assert.Equal((1, 1, "风云人物(2天)", k0 + 90), (ch.chstate, ch.chdd.value, um.chenhaotxt.text, gm.kladd));
+        // Taking off the worn title goes back to title 0; taking off the only title empties the dropdown.
+        ch.Chenhaoadd(1, 2, false);
+        Assert.Equal((0, k0), (ch.chstate, gm.kladd));
+        ch.Chenhaoadd(0, -1, false);
+        Assert.Equal((0, ""), (ch.chdd.options.Count, ch.chdd.captionText.text));
     }
 
     [Fact]

@@ -100,6 +100,13 @@ public class TradeTests : Play
         View(true); bs.BoothitemCreat(true);
         Assert.Equal("我的摊位", bs.typetxt.text);
         Assert.Equal(new[] { 1 }, Kids(bs.boothitemcos).Select(c => c.GetComponent<BoothItem>().boothid));
+        // Cards show prices times beishu, and the shown price is what buying and renting charge.
+        gm.beishu = 2; gm.money = 5000;
+        View(true); Card(3).Choose();
+        float buy = Card(3).buymoney, rent = Card(4).zumoney;
+        bs.Buy();
+        Card(4).Choose(); bs.Zuling();
+        Assert.Equal((2 * bs.bimlist[1].buymoney[3], 5000 - buy - rent), (buy, gm.money));
     }
 
     [Fact]
