@@ -168,7 +168,7 @@ public class Demand : MonoBehaviour
 		{
 			for (var i = 0; i < gm.itemimglist.Count; i++)
 			{
-				if (gm.itemimglist[i].id == BradaVia.BradaVia.Abs(id))
+				if (gm.itemimglist[i].id == System.Math.Abs(id))
 				{
 					sp.sprite = gm.itemimglist[i].CardFaceArtwork;
                     return;

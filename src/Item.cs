@@ -189,7 +189,7 @@ public class Item : MonoBehaviour {
             img.enabled = true;
             for (int i = 0; i < gm.itemimglist.Count; i++)
             {
-                if (gm.itemimglist[i].id == BradaVia.BradaVia.Abs(id))
+                if (gm.itemimglist[i].id == System.Math.Abs(id))
                 {
                     img.sprite = gm.itemimglist[i].CardFaceArtwork;
                     return;

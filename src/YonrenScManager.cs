@@ -1,4 +1,3 @@
-using BradaVia;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
