@@ -409,7 +409,7 @@ public class Demand : MonoBehaviour
 		{
 			var moneyItem = LomList._instance.MoneyPop();
 			moneyItem.GetComponent<Money>().Initialize(1, bmtype);
-			moneyItem.transform.position = transform.position; ;
+			moneyItem.transform.position = transform.position;
 			GameManager._instance.myAction += moneyItem.GetComponent<Money>().Show;
 		}
 	}

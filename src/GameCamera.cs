@@ -9,17 +9,15 @@ public class GameCamera : MonoBehaviour
     private float devWidth = 6.4f;
     private void Start()
 	{
-		float h = Screen.height;
-
 		var camera = GetComponent<Camera>();
-		var orthograohicSize = camera.orthographicSize;
-		var time = Screen.width * 1.0f / Screen.height;
+		var orthographicSize = camera.orthographicSize;
+		var aspect = Screen.width * 1.0f / Screen.height;
 		// Visible width is 2*size*aspect; e.g. aspect 0.5 with size 5 gives 5 < 6.4, so size
 		// becomes 6.4.
-		if (orthograohicSize * 2 * time < devWidth)
+		if (orthographicSize * 2 * aspect < devWidth)
 		{
-			orthograohicSize = devWidth / (2 * time);
-			camera.orthographicSize = orthograohicSize;
+			orthographicSize = devWidth / (2 * aspect);
+			camera.orthographicSize = orthographicSize;
 		}
 	}
 }

@@ -304,7 +304,7 @@ public class GameManager : MonoBehaviour {
             }
         }
         if (iteminfo.shichang_money == -1f) {
-            return (float)Math.Round((iteminfo.pifa_money + iteminfo.pifa_money * (type + iteminfo.ratio)), 2); ;
+            return (float)Math.Round((iteminfo.pifa_money + iteminfo.pifa_money * (type + iteminfo.ratio)), 2);
         } else {
             return iteminfo.shichang_money;
         }
@@ -509,10 +509,10 @@ public class GameManager : MonoBehaviour {
         //新建链表获得子节点
         List<Transform> ls = new List<Transform>();
         for (int i = 0; i < guokecos.childCount; i++) {
-            ls.Add(guokecos.GetChild(i).transform);
+            ls.Add(guokecos.GetChild(i));
         }
         //给链表划分从上到下的排序规则
-        ls.Sort(new Comparison<Transform>((x, y) => y.localPosition.y.CompareTo(x.localPosition.y)));
+        ls.Sort((x, y) => y.localPosition.y.CompareTo(x.localPosition.y));
         //返回该过客子物体的序号
         return ls.IndexOf(tf);
     }
@@ -539,12 +539,10 @@ public class GameManager : MonoBehaviour {
     }
     //类型抽卡概率   
     public float Gailv1() {
-        float rd = 0;
-        rd = UnityEngine.Random.Range(0, gl[gl.Count - 1].max + 1);
+        float rd = UnityEngine.Random.Range(0, gl[gl.Count - 1].max + 1);
         for (int i = 0; i < gl.Count; i++) {
             if (rd >= gl[i].min && rd < gl[i].max) {
-                rd = gl[i].typeid;
-                return rd;
+                return gl[i].typeid;
             }
         }
         return 1;

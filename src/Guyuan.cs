@@ -13,8 +13,8 @@ public class Guyuan : MonoBehaviour
     {
         // Depends on child order: the last child must be the timer image and the one before it the
         // dialog.
-        timeimg = transform.GetChild(transform.childCount - 1).GetComponent<SpriteRenderer>(); ;
-        dialog = transform.GetChild(transform.childCount - 2).GetComponent<SpriteRenderer>(); ;
+        timeimg = transform.GetChild(transform.childCount - 1).GetComponent<SpriteRenderer>();
+        dialog = transform.GetChild(transform.childCount - 2).GetComponent<SpriteRenderer>();
         anim = GetComponent<Animator>();
         timeimg.gameObject.SetActive(false);
         dialog.gameObject.SetActive(false);

@@ -182,8 +182,7 @@ public class LomList : MonoBehaviour
         // Weighted pick of a dialog kind from mm.rwgllist. gl must not be empty. The last entry's
         // scope_max is the roll's exclusive upper bound.
         List<Gai> gl = YonrenScManager._in.Gailv(mm.rwgllist);
-        int rand = 0;
-        rand = UnityEngine.Random.Range(0, gl[gl.Count - 1].scope_max);
+        int rand = UnityEngine.Random.Range(0, gl[gl.Count - 1].scope_max);
         // There is no break, so if two ranges share a boundary value the later one wins.
         for (int i = 0; i < gl.Count; i++)
         {

@@ -35,8 +35,7 @@ public class NetworkTime : MonoBehaviour
                 // The first two characters of the reply are dropped before the rest is read as
                 // milliseconds since 1970; a non-numeric rest throws.
                 string sr = www.text.Substring(2);
-                DateTime dt = DateTime.MinValue;
-                dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(System.Convert.ToDouble(sr));
+                DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(System.Convert.ToDouble(sr));
                 
                 // Month and day are padded to two digits, so each date gives its own string.
                 mothstr = dt.Year.ToString() + dt.Month.ToString("00") + dt.Day.ToString("00");
