@@ -98,7 +98,7 @@ public static class Scene0
         bm.txt_kenum = Txt("kenum", booth.transform, "", 0, -300);
         bm.booth_cos = Go("booth_cos", booth.transform).transform;
         bm.boothbtn_cos = Go("boothbtn_cos", booth.transform, true, -400, 0).transform;
-        bm.boothlist = L(8, i => new A { bc = new List<BoothClass>() });
+        bm.boothlist = L(8, i => new BoothGroup { bc = new List<BoothClass>() });
 
         var boothsc = Go("BoothSc", cv, false, 0, 1500);
         var bs = boothsc.AddComponent<BoothShichang>();

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class BoothManager : MonoBehaviour {
 
     public static BoothManager _in;
-    public List<A> boothlist = new List<A>();
+    public List<BoothGroup> boothlist = new List<BoothGroup>();
     public Transform booth_cos;
     public Transform boothbtn_cos;
 

@@ -197,7 +197,7 @@ public class Cundang
     public int xinqi;
     public string tianqi;
     //摊位、背包
-    public List<A> boothlist;
+    public List<BoothGroup> boothlist;
     public List<Boothstate> Myboothlist;
     public List<BagClass> baglist;
     //雇员

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
-public struct A
+public struct BoothGroup
 {
     /// <summary>
-    /// A list of booth groups, serialized by Unity.
+    /// The booths of one district, one BoothClass per booth, serialized by Unity.
     /// </summary>
     public List<BoothClass> bc;
 }
