@@ -7,10 +7,10 @@ public class ChooseManager : MonoBehaviour
     public Text title;
     public Text content;
     /// <summary>
-    /// asd must be a VehicleItem for states 0 and 1.
+    /// target must be a VehicleItem for states 0 and 1.
     /// </summary>
     public int state;//0解锁载具1乘坐载具2开始摆摊
-    private object asd;
+    private object target;
 
     private void Awake()
     {
@@ -18,13 +18,13 @@ public class ChooseManager : MonoBehaviour
         this.gameObject.SetActive(false);
     }
 
-    public void Show(string _content,int _state,object _asd=null,string _title="信息")
+    public void Show(string _content,int _state,object _target=null,string _title="信息")
     {
         this.gameObject.SetActive(true);
         title.text = _title;
         content.text = _content;
         state = _state;
-        asd = _asd;
+        target = _target;
     }
 
     public void Choose(bool cho)
@@ -33,7 +33,7 @@ public class ChooseManager : MonoBehaviour
         {
             if (state == 0)
             {
-                VehicleItem vi = (VehicleItem)asd;
+                VehicleItem vi = (VehicleItem)target;
                 if (GameManager._instance.Moneychange(-vi.money))
                 {
                     GameManager._instance.vehicle[vi.id] = true;
@@ -45,7 +45,7 @@ public class ChooseManager : MonoBehaviour
             }
             else if (state == 1)
             {
-                VehicleItem vi = (VehicleItem)asd;
+                VehicleItem vi = (VehicleItem)target;
                 // Riding a vehicle uses one ticket.
                 GameManager._instance.chepiao--;
                 vi.Choose1();

@@ -243,7 +243,7 @@ public class Demand : MonoBehaviour
 				if (bm.boothlist[bmtype].bc[i].Boothindex[j].itemid == id &&
 				    (!c_money || bm.boothlist[bmtype].bc[i].Boothindex[j].money <= money * growth))
 				{
-					var iteminfo = YonrenScManager._in.Setshux(bmtype);
+					var yr = YonrenScManager._in.Setshux(bmtype);
 					// The coin flight and task credit only play while the card is visible, but the
 					// sale itself still happens.
 					if (transform.GetComponent<SpriteRenderer>().enabled)
@@ -294,12 +294,12 @@ public class Demand : MonoBehaviour
 					suiji(mm.rdlist[dialog].stars_gl);
 					var money = 0f;
 
-					if (iteminfo.id >= 0)
+					if (yr.id >= 0)
 					{
 						// Each ability point adds 5% to the price, then customer multiplier and
 						// flat bonus apply.
 						money = bm.boothlist[bmtype].bc[i].Boothindex[j].money *
-									(1 + iteminfo.nengli[SetType(id) - 1] * 0.05f) *
+									(1 + yr.nengli[SetType(id) - 1] * 0.05f) *
 									mm.rdlist[dialog].money_multiple + mm.rdlist[dialog].money_add;
 						gm.Moneychange(money);
 						DealXinxi._in.Show(id.ToString(), money.ToString());

@@ -108,17 +108,17 @@ public class YonrenScManager : MonoBehaviour
         // Turns the weights into ranges, picks one to three random draws inside them, and gives
         // each hit category a skill from 1 to 10.
         List<Gai> gaisi = Gailv(nenglilist);
-        int ss = 0;
-        int sss = Random.Range(1, 4);
+        int rd = 0;
+        int cishu = Random.Range(1, 4);
         // Seven slots, one per category id. An id of 7 or more would be out of range.
         int[] ints = { 0,0,0,0,0,0,0 };
         List<int> list = new List<int>();
-        for (int i = 0; i < sss; i++)
+        for (int i = 0; i < cishu; i++)
         {
-            ss = Random.Range(0,gaisi[gaisi.Count-1].scope_max);
+            rd = Random.Range(0,gaisi[gaisi.Count-1].scope_max);
             for (int j = 0; j < gaisi.Count; j++)
             {
-                if (gaisi[j].scope_min <= ss && gaisi[j].scope_max >= ss)
+                if (gaisi[j].scope_min <= rd && gaisi[j].scope_max >= rd)
                 {
                    if (ints[gaisi[j].id] == 0)
                     {
@@ -128,7 +128,7 @@ public class YonrenScManager : MonoBehaviour
                     else
                     {
                         // A repeat draw of a category already set uses up an extra attempt, so
-                        // fewer categories than sss may end up filled.
+                        // fewer categories than cishu may end up filled.
                         i++;
                         break;
                     }
@@ -224,29 +224,29 @@ public class YonrenScManager : MonoBehaviour
         }
     }
     //显示的雇员判断
-    private bool DDpanding(float _moeny)
+    private bool DDpanding(float _money)
     {
         // The dropdown order sets the wage bands; the last takes every wage above 800.
         switch (dd.value)
         {
             case 0:
-                if (_moeny <= 100)
+                if (_money <= 100)
                     return true;
                 break;
             case 1:
-                if (_moeny <= 300 && _moeny > 100)
+                if (_money <= 300 && _money > 100)
                     return true;
                 break;
             case 2:
-                if (_moeny <= 500 && _moeny > 300)
+                if (_money <= 500 && _money > 300)
                     return true;
                 break;
             case 3:
-                if (_moeny <= 800 && _moeny > 500)
+                if (_money <= 800 && _money > 500)
                     return true;
                 break;
             case 4:
-                if (_moeny > 800)
+                if (_money > 800)
                     return true;
                 break;
         }
