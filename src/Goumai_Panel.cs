@@ -221,17 +221,17 @@ public class Goumai_Panel : MonoBehaviour {
     }
     //售甲上架
     public void Sellbooth() {
-        // kongobj holds head cells of this item below 30 units plus empty cells. kongitem holds
-        // this item's extra cells below 30 plus empty cells. Empty cells appear in both lists.
+        // kongobj holds head cells of this item below boothnum units plus empty cells. kongitem holds
+        // this item's extra cells below boothnum plus empty cells. Empty cells appear in both lists.
         List<Item> kongobj = new List<Item>();
         List<Item> kongitem = new List<Item>();
         int chushu;
         for (int i = 0; i < bm.booth_cos.childCount; i++) {
             Item it = bm.booth_cos.GetChild(i).GetComponent<Item>();
             if (!it.gameObject.activeSelf) continue;
-            if (it.id == items.id && it.num < 30) {
+            if (it.id == items.id && it.num < boothnum) {
                 kongobj.Add(it);
-            } else if (it.id == -items.id && it.num < 30) {
+            } else if (it.id == -items.id && it.num < boothnum) {
                 kongitem.Add(it);
             }
         }
